@@ -1,0 +1,23 @@
+using UnityEngine;
+using InaneGames;
+
+
+[System.Serializable]
+public class AudioClips
+{
+	public AudioClip[] audioClips;
+	private ListPicker m_listPicker;
+
+	public void playClip(AudioSource ass)
+	{	
+		// Built on first play and sized from audioClips as they are at that moment.
+		if(m_listPicker == null)
+		{
+			m_listPicker = new ListPicker(audioClips.Length);
+		}
+
+		if(ass){
+			ass.PlayOneShot(audioClips[m_listPicker.pickRandomIndex()]);
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Both callbacks are empty, so this component has no runtime effect.
+/// </summary>
+public class FontResize : MonoBehaviour
+{
+    void Start()
+    {
+    }
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+using Photon;
+
+/// <summary>
+/// Deathmatch ends on kills. For game lengths 0 and 1 the limit is 10 and 20. Longer lengths have
+/// no limit.
+/// </summary>
+public class GameModeDeathMatch : BaseGameMode
+{
+    int m_gameLength;
+    int m_gameLimit;
+
+    public override void init(int gameLength, int gameMode)
+    {
+        m_gameLength = gameLength;
+        if (gameLength < 2)
+        {
+            m_gameLimit = 10 + (gameLength * 10);
+        }
+    }
+
+    public override bool isLeader(int playerIndex)
+    {
+        bool ret = false;
+        ScoreManager scoreManager = (ScoreManager)FindObjectOfType(typeof(ScoreManager));
+        if (scoreManager)
+        {
+            ret = scoreManager.hasHighestKills(playerIndex);
+        }
+        return ret;
+    }
+
+    public override bool checkForGameOver(int kills, int score, int deaths)
+    {
+        if (m_gameLength < 2)
+        {
+            return (kills >= m_gameLimit);
+        }
+        return false;
+    }
+}

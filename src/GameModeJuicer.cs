@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no logic. It only has empty Unity callbacks.
+/// </summary>
+public class GameModeJuicer : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Indicator : MonoBehaviour {
+
+	void Start () {
+	
+	}
+}

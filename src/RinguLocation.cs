@@ -1,0 +1,6 @@
+public class RinguLocation : UnityEngine.MonoBehaviour {
+	private void Start() {
+	}
+	private void Update() {
+	}
+}
