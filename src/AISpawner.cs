@@ -1,6 +1,7 @@
 using UnityEngine; 
 using System.Collections;
 using ExitGames.Client.Photon;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public class AISpawner : Photon.PunBehaviour
 {

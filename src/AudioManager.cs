@@ -44,6 +44,7 @@ public class AudioManager : MonoBehaviour {
 		int colorIndex = playerLayer-8;
 		if(colorIndex >= 0 && colorIndex < playerGotTheFlagAC.Length)
 		{
+			m_audio.PlayOneShot(playerGotTheFlagAC[colorIndex]);
 		}
 	}
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using System.Timers;
-using Photon;
 
 /// <summary>
 /// Keeps the most recent chat lines, at most MESSAGE_COUNT, and drops the oldest line every

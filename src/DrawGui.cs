@@ -130,9 +130,8 @@ public class DrawGui : MonoBehaviour {
                     if (Sp.y > 0.95f)
                     {
                        
-                        // Both bounds are equal, so the arrow's y is fixed at 95% of the screen
-                        // height.
-                        pos.y = Mathf.Clamp(pos.y, ScreenSize.y - ScreenSize.y * clampBorderSize, ScreenSize.y - ScreenSize.y * clampBorderSize);
+                        // GUI y grows downward, so the top border is the first 5% of the height.
+                        pos.y = Mathf.Clamp(pos.y, 0, ScreenSize.y * clampBorderSize);
                         
                        
                         

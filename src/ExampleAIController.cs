@@ -348,9 +348,8 @@ public class ExampleAIController : MonoBehaviour {
         
         agent.enabled = true;
         targetObject = null;
-        m_jump = false;
         yield return new WaitForSeconds(nextJumpTime);
-        m_jump = true;
+        m_jump = false;
     }
 
     [PunRPC]
@@ -375,9 +374,10 @@ public class ExampleAIController : MonoBehaviour {
         yield return new WaitForSeconds(2.0f);
         if (boostEffect)
         {
-            agent.acceleration = m_agentAcceleration;
-            agent.speed = m_agentSpeed;
+            boostEffect.SetActive(false);
         }
+        agent.acceleration = m_agentAcceleration;
+        agent.speed = m_agentSpeed;
     }
 
 	private void RotateTowards(Transform target)

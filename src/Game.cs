@@ -5,9 +5,8 @@ public class Game : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Players is gathered once, two seconds after Start. ReticleState objects created later
-		// are not included.
-		Invoke ("CustomUpdate", 2.0f);
+		// Players is gathered every two seconds, so cars that die or respawn are picked up.
+		InvokeRepeating ("CustomUpdate", 2.0f, 2.0f);
 	}
 
 	void CustomUpdate (){

@@ -15,7 +15,7 @@ public class LaserItem : PickupItemBase
             Instantiate(obj, this.transform.position, Quaternion.identity);
         }
         // Every PlayerHealth on a layer other than the collector's gets a laser drawn from the
-        // collector; same-layer objects, including the collector itself, are skipped.
+        // collector and takes its damage; same-layer objects, including the collector itself, are skipped.
         PlayerHealth[] players = (PlayerHealth[])FindObjectsOfType(typeof(PlayerHealth));
 
         for (int i = 0; i < players.Length; i++)
@@ -23,6 +23,7 @@ public class LaserItem : PickupItemBase
             if (players[i] && players[i].gameObject.layer != kart.gameObject.layer)
             {
                 createLaser(kart.transform.position, players[i].transform.position);
+                players[i].damage(damage, kart.gameObject.name, kart.gameObject.layer, !kart.humanOwned);
             }
         }
     }

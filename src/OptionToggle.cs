@@ -13,8 +13,7 @@ public class OptionToggle : MonoBehaviour {
 			// Stored as an int: 1 means on, anything else off.
 			tog.isOn = PlayerPrefs.GetInt(property, defaultValue) == 1;
 		}
-		// The fallback here is 1, not defaultValue.
-		updateMixerValues(PlayerPrefs.GetInt(property, 1));
+		updateMixerValues(PlayerPrefs.GetInt(property, defaultValue));
 	}
 	
 	public void toggleProperty(Toggle tog)

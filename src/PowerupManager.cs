@@ -25,9 +25,8 @@ public class PowerupManager : MonoBehaviour
         GameObject obj = GameObject.Find(str);
         if (obj)
         {
-            // Only PowerWeaponItem pickups respond; other pickup types are found by name but not
-            // hidden.
-            PowerWeaponItem pkp = obj.GetComponent<PowerWeaponItem>();
+            // Every pickup type hides and returns through the shared base.
+            PickupItemBase pkp = obj.GetComponent<PickupItemBase>();
             if (pkp)
             {
                 pkp.collectPowerupRPC();

@@ -375,7 +375,7 @@ public class ScoreManager : Photon.PunBehaviour
 			if(PhotonNetwork.isMasterClient)
 			m_raceManager.checkForGameOver(kills,score,deaths);
 
-			if (m_raceManager.mode == PUNRaceManager.GameMode.ELM  || m_raceManager.mode == PUNRaceManager.GameMode.GlassCannons) {
+			if (m_raceManager.mode == PUNRaceManager.GameMode.DeathMatch  || m_raceManager.mode == PUNRaceManager.GameMode.GlassCannons) {
 				text += "<color=white>" + name + "</color> " + kills + " Kills!";
 			}
 			

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarInput : MonoBehaviour
+{
+	public bool controlable;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class IndicatorPanel : MonoBehaviour
+{
+	public Camera m_Camera;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PUNMenu : MonoBehaviour
+{
+	public static bool BACK_TO_SINGLE_PLAYER;
+
+	public void CallLoadRace()
+	{
+		PhotonNetwork.LoadLevel(1);
+	}
+}

@@ -1,0 +1,6 @@
+public enum RaceState
+{
+	PRE_START,
+	COUNTDOWN,
+	RACING
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the radar camera.
+/// </summary>
+public class RadarEffect : MonoBehaviour
+{
+}
