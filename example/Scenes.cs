@@ -310,6 +310,10 @@ public static class Scenes
 	static GameObject makePlayerPanel(Transform parent)
 	{
 		GameObject panel = make("PlayerPanel", parent, typeof(RectTransform), typeof(UIResizer), typeof(HealthUI));
+		// Anchored at the bottom-right corner: UIResizer's offsets (-400, 300 for one player) centre it from there.
+		RectTransform rect = panel.GetComponent<RectTransform>();
+		rect.anchorMin = new Vector2(1f, 0f);
+		rect.anchorMax = new Vector2(1f, 0f);
 		HealthUI healthUI = panel.GetComponent<HealthUI>();
 		healthUI.healthBar = bar("HealthBar", panel.transform);
 		healthUI.boostBar = bar("BoostBar", panel.transform);
@@ -440,7 +444,7 @@ public static class Scenes
 			typeof(PlayerHealth), typeof(ReticleState), typeof(TruckWanderer));
 		truck.layer = 16;
 		truck.GetComponent<Rigidbody>().isKinematic = true;
-		truck.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+		truck.GetComponent<BoxCollider>().center = Vector3.zero;
 		truck.GetComponent<BoxCollider>().size = new Vector3(3, 2, 5);
 		truck.GetComponent<NavMeshAgent>().speed = 6f;
 		PlayerHealth health = truck.GetComponent<PlayerHealth>();
@@ -449,7 +453,7 @@ public static class Scenes
 		health.isBot = true;
 		TruckWanderer wanderer = truck.GetComponent<TruckWanderer>();
 		wanderer.agent = truck.GetComponent<NavMeshAgent>();
-		GameObject gun = make("TruckGun", truck.transform, new Vector3(0, 1, 3.5f), typeof(Gun));
+		GameObject gun = make("TruckGun", truck.transform, new Vector3(0, 0, 3.5f), typeof(Gun));
 		gun.layer = 16;
 		gun.GetComponent<Gun>().fireTime = 3f;
 		wanderer.gun = gun.GetComponent<Gun>();
@@ -475,7 +479,7 @@ public static class Scenes
 		waves.spawnPoints = new Transform[3];
 		for (int i = 0; i < waves.spawnPoints.Length; i++)
 		{
-			waves.spawnPoints[i] = make("WaveSpawn" + i, level.transform, new Vector3(i * 20 - 20, 0, 60)).transform;
+			waves.spawnPoints[i] = make("WaveSpawn" + i, level.transform, new Vector3(i * 20 - 20, 1, 60)).transform;
 		}
 		GameObject statue = make("angelStatue", level.transform, new Vector3(0, 0, -40), typeof(PhotonView), typeof(BoxCollider), typeof(PlayerHealth));
 		statue.layer = 15;
@@ -485,13 +489,14 @@ public static class Scenes
 		statueHealth.maxHealth = 200f;
 		statueHealth.healthRegenRate = 0f;
 		statueHealth.isPlayerObject = false;
-		GameObject turret = make("Turret", level.transform, new Vector3(40, 0, 20), typeof(Turret));
+		// The turret and the trucks aim level from where they stand, 1 up: their guns sit there.
+		GameObject turret = make("Turret", level.transform, new Vector3(40, 1, 20), typeof(Turret));
 		turret.layer = 16;
-		GameObject turretGun = make("TurretGun", turret.transform, new Vector3(0, 1, 0), typeof(Gun));
+		GameObject turretGun = make("TurretGun", turret.transform, typeof(Gun));
 		turretGun.layer = 16;
 		turretGun.GetComponent<Gun>().fireTime = 2f;
 		turret.GetComponent<Turret>().gun = turretGun.GetComponent<Gun>();
-		TruckSpawner spawner = make("TruckSpawner", level.transform, new Vector3(-40, 0, 60), typeof(TruckSpawner)).GetComponent<TruckSpawner>();
+		TruckSpawner spawner = make("TruckSpawner", level.transform, new Vector3(-40, 1, 60), typeof(TruckSpawner)).GetComponent<TruckSpawner>();
 		spawner.objectToSpawn = truck;
 		spawner.unitsToSpawn = 1;
 		spawner.reloadTime = 60f;

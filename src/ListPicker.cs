@@ -4,11 +4,13 @@ using UnityEngine;
 namespace InaneGames
 {
 	/// <summary>
-	/// Shuffle bag: every index of 0..count-1 comes once, in random order, before any repeats.
+	/// Shuffle bag: every index of 0..count-1 comes once, in random order, before any repeats; a new
+	/// round does not start with the index the last one ended on.
 	/// </summary>
 	public class ListPicker
 	{
 		private int m_count;
+		private int m_last = -1;
 		private List<int> m_bag = new List<int>();
 
 		public ListPicker(int count)
@@ -26,9 +28,13 @@ namespace InaneGames
 				}
 			}
 			int pick = UnityEngine.Random.Range(0, m_bag.Count);
-			int index = m_bag[pick];
+			if (m_bag[pick] == m_last && m_bag.Count > 1)
+			{
+				pick = (pick + 1) % m_bag.Count;
+			}
+			m_last = m_bag[pick];
 			m_bag.RemoveAt(pick);
-			return index;
+			return m_last;
 		}
 	}
 }

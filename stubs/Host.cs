@@ -30,6 +30,8 @@ public static class Host
 		Analytics.s_events.Clear();
 		Application.s_openedURLs.Clear();
 		Application.s_loadedLevel = 0;
+		Cursor.lockState = CursorLockMode.None;
+		Cursor.visible = true;
 		ScoreFlash.s_messages.Clear();
 		Physics.reset();
 		Time.reset();

@@ -1,0 +1,87 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class AIBehaviourTests
+{
+	static ExampleAIController bot;
+
+	static void start(int mode, int difficulty, float seconds)
+	{
+		Match.setup(mode, 1, 1, difficulty, 0, false);
+		Match.start(1, 0);
+		Harness.run(seconds);
+		bot = Harness.car("Roboto AI").GetComponent<ExampleAIController>();
+	}
+
+	// Job 5: a deathmatch bot fetches the power weapon, then closes on the player, stops short and shoots.
+	[Fact]
+	public void aBotFetchesThePowerWeaponThenStopsShortOfThePlayerAndShoots()
+	{
+		Harness.race(0, 1, 1, 1);
+		Harness.run(2.5f);
+		bot = Harness.car("Roboto AI").GetComponent<ExampleAIController>();
+		GameObject player = Harness.car("Player0");
+		Assert.True(bot.GetComponent<Player>().hasPowerWeapon());
+		Assert.Same(player.transform, bot.targetObject);
+		Assert.Equal(Vector3.zero, bot.GetComponent<NavMeshAgent>().velocity);
+		Assert.InRange((player.transform.position - bot.transform.position).magnitude, 14f, 16f);
+		Assert.True(player.GetComponent<PlayerHealth>().getHealthAsScalar() < 0.5f);
+	}
+
+	// The first decision after the 3 s reaction time: ring, flag, player (glass cannons, first campaign
+	// scenarios) or else the power weapon; the agent stops 15 short of a player, on a pickup.
+	[Theory]
+	[InlineData(0, false, 1, typeof(PowerWeaponItem), 0f)]
+	[InlineData(1, false, 1, typeof(Player), 15f)]
+	[InlineData(2, false, 1, typeof(Flag), 0f)]
+	[InlineData(4, false, 1, typeof(Ringu), 0f)]
+	[InlineData(0, true, 1, typeof(Player), 15f)]
+	[InlineData(0, true, 2, typeof(PowerWeaponItem), 0f)]
+	public void theBrainPicksItsTargetByMode(int mode, bool campaign, int scenario, Type target, float stoppingDistance)
+	{
+		Harness.fresh();
+		PUNRaceManager.SINGLE_PLAYER_CAMPAIGN = campaign;
+		PUNRaceManager.SCENARIO_INDEX = scenario;
+		start(mode, 1, 3.1f);
+		Assert.NotNull(bot.targetObject.GetComponent(target));
+		Assert.Equal(stoppingDistance, bot.GetComponent<NavMeshAgent>().stoppingDistance);
+	}
+
+	[Theory]
+	[InlineData(1, false)]
+	[InlineData(2, true)]
+	public void aBotBoostsTowardAFarTargetOnlyAboveDifficultyOne(int difficulty, bool boosts)
+	{
+		Harness.fresh();
+		start(1, difficulty, 2.9f);
+		bot.GetComponent<PlayerHealth>().m_boost = 100f;
+		Harness.run(0.2f);
+		float speed = 15f + 5 * difficulty;
+		NavMeshAgent agent = bot.GetComponent<NavMeshAgent>();
+		Assert.Equal(boosts, bot.boostEffect.activeSelf);
+		Assert.Equal(boosts ? 2 * speed : speed, agent.speed);
+		Harness.run(2f);
+		Assert.False(bot.boostEffect.activeSelf);
+		Assert.Equal(speed, agent.speed);
+	}
+
+	[Fact]
+	public void aBotJumpsForTheFreeFlagAndTakesIt()
+	{
+		Harness.fresh();
+		start(2, 1, 3f);
+		NavMeshAgent agent = bot.GetComponent<NavMeshAgent>();
+		bool jumped = false;
+		for (int i = 0; i < 600 && !jumped; i++)
+		{
+			Host.step(Match.FRAME);
+			jumped = !agent.enabled;
+		}
+		Assert.True(jumped);
+		Assert.Null(bot.GetComponent<Player>().getFlag());
+		Harness.run(2.1f);
+		Assert.True(agent.enabled);
+		Assert.NotNull(bot.GetComponent<Player>().getFlag());
+	}
+}

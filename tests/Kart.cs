@@ -1,0 +1,29 @@
+// Group C helpers: a car driven onto a spot, a match with dummy bots, the scoreboard text.
+using UnityEngine;
+
+public static class Kart
+{
+	// The car is put on the ground under the spot and the frames run until the triggers have fired.
+	public static void to(GameObject car, Vector3 spot)
+	{
+		car.transform.position = new Vector3(spot.x, 0, spot.z);
+		Harness.run(0.1f);
+	}
+
+	public static PUNRaceManager dummies(int mode, int humans, int bots)
+	{
+		Harness.fresh();
+		Scenes.dummyAI = true;
+		Match.setup(mode, humans, bots, 1, 0, false);
+		PUNRaceManager race = Match.start(humans, 0);
+		Harness.run(4.5f);
+		return race;
+	}
+
+	public static string board(PUNRaceManager race) { return race.GetComponent<ScoreManager>().playerScoreText.text; }
+
+	public static int clips(PUNRaceManager race, string prefix)
+	{
+		return race.GetComponent<AudioSource>().playedClips.FindAll(c => c.name.StartsWith(prefix)).Count;
+	}
+}

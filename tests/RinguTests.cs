@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RinguTests
+{
+	static Vector3 ring() { return Harness.find<Ringu>().transform.position; }
+
+	// A car takes the ring, drives off and waits out the cooldown.
+	static void take(string name)
+	{
+		Kart.to(Harness.car(name), ring());
+		Kart.to(Harness.car(name), new Vector3(0, 0, 30));
+		Harness.run(1f);
+	}
+
+	// Job 10: ring mode - the ring sits on a RinguLocation; a touching car scores 1, the ring moves, the new lead is announced.
+	[Fact]
+	public void aCarTouchingTheRingScoresAPointMovesTheRingAndIsAnnouncedAsLeader()
+	{
+		PUNRaceManager race = Harness.race(4, 2);
+		Vector3 spot = ring();
+		Assert.Contains(Harness.all<RinguLocation>(), l => l.transform.position == spot);
+		Kart.to(Harness.car("Player0"), spot);
+		Harness.run(0.5f);
+		Assert.Contains("Player0</color> 1 Points!", Kart.board(race));
+		Assert.NotEqual(spot, ring());
+		Assert.Contains(Harness.all<RinguLocation>(), l => l.transform.position == ring());
+		Assert.Equal(1, Kart.clips(race, "redLead"));
+	}
+
+	[Fact]
+	public void theRingIgnoresEveryCarForASecondAfterAPoint()
+	{
+		PUNRaceManager race = Harness.race(4, 2);
+		GameObject other = Harness.car("Player1");
+		Kart.to(Harness.car("Player0"), ring());
+		Vector3 spot = ring();
+		Kart.to(other, spot);
+		Assert.Contains("Player1</color> 0 Points!", Kart.board(race));
+		Assert.Equal(spot, ring());
+		Harness.run(1f);
+		Kart.to(other, new Vector3(0, 0, 30));
+		Kart.to(other, spot);
+		Assert.Contains("Player1</color> 1 Points!", Kart.board(race));
+		Assert.NotEqual(spot, ring());
+	}
+
+	[Fact]
+	public void theRingVisitsEveryLocationOnceBeforeAnyRepeats()
+	{
+		Harness.race(4);
+		int count = Harness.all<RinguLocation>().Length;
+		List<Vector3> visited = new List<Vector3>();
+		for (int i = 0; i < 2 * count; i++)
+		{
+			visited.Add(ring());
+			take("Player0");
+		}
+		for (int round = 0; round < 2; round++)
+		{
+			Assert.All(Harness.all<RinguLocation>(), l => Assert.Contains(l.transform.position, visited.Skip(round * count).Take(count)));
+		}
+	}
+
+	[Fact]
+	public void onlyAChangeOfLeaderIsAnnounced()
+	{
+		PUNRaceManager race = Harness.race(4, 2);
+		string[] takers = { "Player0", "Player0", "Player1", "Player1", "Player1" };
+		int[] blue = { 0, 0, 0, 0, 1 };
+		for (int i = 0; i < takers.Length; i++)
+		{
+			take(takers[i]);
+			Assert.Equal(1, Kart.clips(race, "redLead"));
+			Assert.Equal(blue[i], Kart.clips(race, "blueLead"));
+		}
+	}
+}

@@ -1,0 +1,90 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+using Xunit;
+using static Xunit.Assert;
+
+public class TargetingHudTests
+{
+	// A still car on a layer, placed from the main camera (x right, y up, z ahead).
+	static GameObject dummy(float x, float y, float z, int layer)
+	{
+		GameObject car = PhotonNetwork.Instantiate("DummyAI", Camera.main.transform.TransformPoint(new Vector3(x, y, z)), Quaternion.identity, 0);
+		Misc.SetLayerRecursively(car, layer);
+		return car;
+	}
+
+	static Host.GuiCall[] drawn(Texture texture) { return Host.guiCalls.Where(c => c.texture == texture).ToArray(); }
+
+	// Job 22: a car ahead is prelocked then locked, and the player's next rocket homes on it.
+	[Fact]
+	public void aCarAheadIsLockedAndTheNextRocketHomesOnIt()
+	{
+		Harness.race(6);
+		GameObject player = Harness.car("Player0");
+		ReticleState target = dummy(0, -3.6f, 21, 13).GetComponent<ReticleState>();
+		Harness.run(0.03f);
+		Equal(1, target.GetState());
+		Null(player.GetComponent<ReticleSystem2>().GetTargetLocked());
+		Harness.run(0.5f);
+		Equal(2, target.GetState());
+		player.GetComponentInChildren<Gun>().fire();
+		Same(target.transform, Harness.all<Rocket>().Last().m_Target);
+	}
+
+	[Fact]
+	public void carsAndThePickupGetMarkersOnScreenAndEdgeArrowsOffScreen()
+	{
+		Harness.race(6);
+		dummy(0, 0, 20, 9);
+		dummy(-3, 0, 20, 13);
+		dummy(-40, 0, 20, 13);
+		dummy(40, 0, 20, 13);
+		dummy(0, -30, 20, 13);
+		dummy(0, 30, 20, 13);
+		Harness.run(2.5f);
+		Texture[] marks = Harness.car("Player0").GetComponent<ReticleSystem>().Triangles;
+		Equal(new[] { 0, 1 }, new[] { drawn(marks[0]).Length, drawn(marks[1]).Length });
+		NotEmpty(drawn(marks[4]));
+		DrawGui gui = Camera.main.GetComponent<DrawGui>();
+		Equal(2, drawn(gui.ArrowTexture).Length);
+		InRange(drawn(gui.ArrowTextures[2]).Single().rect.x, 0, 5);
+		InRange(drawn(gui.ArrowTextures[3]).Single().rect.x, 740, 760);
+		InRange(drawn(gui.ArrowTextures[0]).Single().rect.y, 550, 570);
+		InRange(drawn(gui.ArrowTextures[1]).Single().rect.y, 0, 30);
+		// The pickup's target, on-screen and off-screen images; hidden ones wait at (-100, -100).
+		Image[] images = GameObject.Find("Canvas").GetComponentsInChildren<Image>().Where(i => i.name == "Indicator(Clone)").ToArray();
+		Vector3 off = new Vector3(-100, -100, 0);
+		Equal(new[] { off, off }, new[] { images[0].transform.position, images[2].transform.position });
+		Equal(Color.green, images[1].color);
+		GameObject.Find("PowerWeaponPickup").transform.position = Camera.main.transform.TransformPoint(new Vector3(-30, 0, 10));
+		Host.step(GroupD.F);
+		Equal(new[] { off, off }, new[] { images[0].transform.position, images[1].transform.position });
+		Equal(new object[] { 20f, Color.blue, 270f }, new object[] { images[2].transform.position.x, images[2].color, (float)System.Math.Round(images[2].transform.eulerAngles.z) });
+	}
+
+	[Fact]
+	public void hudShowsSpeedAndPingPlayerListTakesRespawnsGameOverBlurs()
+	{
+		Harness.race(0, 1, 1);
+		GameObject car = Harness.car("Player0"), bot = Harness.car("Roboto AI");
+		// The needle turns -80 to 80 degrees over 0 to 50 mph; a frame of no time draws before physics runs.
+		foreach (float mph in new[] { 0f, 25f, 90f })
+		{
+			car.GetComponent<Rigidbody>().velocity = car.transform.forward * (mph / 2.237f);
+			Host.setPing((int)mph);
+			Host.step(0f);
+			Equal(System.Math.Min(mph * 3.2f - 80f, 80f), drawn(car.GetComponent<HUD>().speedoNeedle).Single().rotation, 0);
+			Contains(Host.guiCalls, c => c.text == "Ping: " + (int)mph);
+		}
+		bot.GetComponent<PlayerHealth>().damage(1000, "Player0", 8, false);
+		Harness.run(5f);
+		NotSame(bot, Harness.car("Roboto AI"));
+		Contains(Harness.car("Roboto AI").GetComponent<ReticleState>(), Harness.find<Game>().GetPlayers());
+		new GameObject("GameOver", typeof(GameOver));
+		Host.step(GroupD.F);
+		False(Camera.main.GetComponent<BleedBehavior>().enabled);
+		True(Camera.main.GetComponent<DepthOfField>().enabled);
+	}
+}
