@@ -67,21 +67,43 @@ public class AIBehaviourTests
 	}
 
 	[Fact]
-	public void aBotJumpsForTheFreeFlagAndTakesIt()
+	public void aBotJumpsForTheFreeFlagAgainAfterItsCooldownAndTakesIt()
 	{
 		Harness.fresh();
 		start(2, 1, 3f);
 		NavMeshAgent agent = bot.GetComponent<NavMeshAgent>();
-		bool jumped = false;
-		for (int i = 0; i < 600 && !jumped; i++)
+		Assert.True(jump(agent));
+		// The flag goes to another pole while the bot is in the air, so the first jump misses it.
+		Flag flag = Harness.find<Flag>();
+		FlagLocation far = Harness.all<FlagLocation>()[0];
+		foreach (FlagLocation location in Harness.all<FlagLocation>())
 		{
-			Host.step(Match.FRAME);
-			jumped = !agent.enabled;
+			if ((location.transform.position - flag.transform.position).magnitude > (far.transform.position - flag.transform.position).magnitude)
+			{
+				far = location;
+			}
 		}
-		Assert.True(jumped);
-		Assert.Null(bot.GetComponent<Player>().getFlag());
+		flag.setFlagOnPoleRPC(far.transform.position + new Vector3(0, 6f, 0));
 		Harness.run(2.1f);
 		Assert.True(agent.enabled);
+		Assert.Null(bot.GetComponent<Player>().getFlag());
+		// Slow, so the bot comes within jumping distance before it reaches the pole.
+		agent.speed = 5f;
+		Assert.True(jump(agent));
+		Harness.run(2.1f);
 		Assert.NotNull(bot.GetComponent<Player>().getFlag());
+	}
+
+	static bool jump(NavMeshAgent agent)
+	{
+		for (int i = 0; i < 1200; i++)
+		{
+			Host.step(Match.FRAME);
+			if (!agent.enabled)
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 }
