@@ -1,4 +1,4 @@
-// Group C helpers: a car driven onto a spot, a match with dummy bots, the scoreboard text.
+// Group C helpers: a car driven onto a spot, the scoreboard text, the announcer's clips.
 using UnityEngine;
 
 public static class Kart
@@ -8,16 +8,6 @@ public static class Kart
 	{
 		car.transform.position = new Vector3(spot.x, 0, spot.z);
 		Harness.run(0.1f);
-	}
-
-	public static PUNRaceManager dummies(int mode, int humans, int bots)
-	{
-		Harness.fresh();
-		Scenes.dummyAI = true;
-		Match.setup(mode, humans, bots, 1, 0, false);
-		PUNRaceManager race = Match.start(humans, 0);
-		Harness.run(4.5f);
-		return race;
 	}
 
 	public static string board(PUNRaceManager race) { return race.GetComponent<ScoreManager>().playerScoreText.text; }

@@ -10,7 +10,7 @@ public class PickupTests
 	[Fact]
 	public void drivingThroughThePickupsHealsBeamsTheOthersAndArmsThePowerWeapon()
 	{
-		Kart.dummies(0, 1, 2);
+		GroupB.race(0, 2);
 		GameObject car = Harness.car("Player0");
 		PlayerHealth health = car.GetComponent<PlayerHealth>();
 		PlayerHealth[] others = Harness.all<PlayerHealth>().Where(h => h != health).ToArray();
