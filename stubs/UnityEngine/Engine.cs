@@ -105,7 +105,7 @@ namespace UnityEngine
 			return call(target, m, m.GetParameters().Length == 0 ? null : new object[] { null });
 		}
 
-		internal static bool sendMessage(Component target, string name, object value, bool withValue)
+		internal static bool sendMessage(Component target, string name, object value)
 		{
 			MethodInfo m = findMethod(target.GetType(), name);
 			if (m == null)
@@ -151,7 +151,7 @@ namespace UnityEngine
 				object r = call(b, m, null);
 				if (r is IEnumerator && b is MonoBehaviour)
 				{
-					startCoroutine((MonoBehaviour)b, (IEnumerator)r, name);
+					startCoroutine((MonoBehaviour)b, (IEnumerator)r);
 				}
 			}
 		}
@@ -240,7 +240,7 @@ namespace UnityEngine
 			}
 			if (go.activeInHierarchy)
 			{
-				foreach (GameObject o in subtree(go, true))
+				foreach (GameObject o in subtree(go))
 				{
 					foreach (Component c in o.m_components.ToArray())
 					{
@@ -250,14 +250,14 @@ namespace UnityEngine
 			}
 			else
 			{
-				foreach (GameObject o in subtree(go, false))
+				foreach (GameObject o in subtree(go))
 				{
 					foreach (Component c in o.m_components.ToArray())
 					{
 						if (c is MonoBehaviour)
 						{
 							disable((Behaviour)c);
-							stopCoroutines((MonoBehaviour)c, null);
+							stopCoroutines((MonoBehaviour)c);
 						}
 						else if (c is Behaviour)
 						{
@@ -269,7 +269,7 @@ namespace UnityEngine
 		}
 
 		// The object and its descendants that are (or were, when deactivating) active themselves.
-		static List<GameObject> subtree(GameObject go, bool activating)
+		static List<GameObject> subtree(GameObject go)
 		{
 			List<GameObject> list = new List<GameObject>();
 			list.Add(go);
@@ -361,7 +361,7 @@ namespace UnityEngine
 				s_behaviours.Remove(b);
 				if (b is MonoBehaviour)
 				{
-					stopCoroutines((MonoBehaviour)b, null);
+					stopCoroutines((MonoBehaviour)b);
 					cancelInvoke((MonoBehaviour)b, null);
 				}
 			}
@@ -531,11 +531,10 @@ namespace UnityEngine
 			return allFields;
 		}
 
-		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Coroutine c = new Coroutine();
 			c.owner = owner;
-			c.name = name;
 			c.stack.Push(routine);
 			c.startFrame = Time.frameCount;
 			s_coroutines.Add(c);
@@ -589,11 +588,11 @@ namespace UnityEngine
 			s_coroutines.Remove(c);
 		}
 
-		internal static void stopCoroutines(MonoBehaviour owner, string name)
+		internal static void stopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_coroutines.ToArray())
 			{
-				if (c.owner == (object)owner && (name == null || c.name == name))
+				if (c.owner == (object)owner)
 				{
 					c.done = true;
 					s_coroutines.Remove(c);
@@ -614,11 +613,6 @@ namespace UnityEngine
 		internal static void cancelInvoke(MonoBehaviour target, string method)
 		{
 			s_invokes.RemoveAll(e => e.target == (object)target && (method == null || e.method == method));
-		}
-
-		internal static bool isInvoking(MonoBehaviour target, string method)
-		{
-			return s_invokes.Exists(e => e.target == (object)target && e.method == method);
 		}
 
 		internal static void loadLevel(int index)
@@ -682,7 +676,6 @@ namespace UnityEngine
 		internal static void step(float dt)
 		{
 			Time.frameCount++;
-			Time.s_unscaledDeltaTime = dt;
 			Time.s_realtime += dt;
 			Time.s_deltaTime = dt * Time.timeScale;
 			Time.s_time += Time.s_deltaTime;
@@ -766,7 +759,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string name;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal float waitUntil = -1;
 		internal Coroutine waitFor;

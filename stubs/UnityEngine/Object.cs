@@ -68,8 +68,6 @@ namespace UnityEngine
 			return Engine.instantiate(original, position, rotation, null);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.instantiate(original, null, null, null); }
-
 		public static Object FindObjectOfType(Type type)
 		{
 			Object[] found = FindObjectsOfType(type);
@@ -332,7 +330,7 @@ namespace UnityEngine
 			{
 				if (c is MonoBehaviour && !c.m_destroyed)
 				{
-					received |= Engine.sendMessage(c, methodName, value, true);
+					received |= Engine.sendMessage(c, methodName, value);
 				}
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
@@ -351,12 +349,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] found = FindGameObjectsWithTag(tag);
-			return found.Length > 0 ? found[0] : null;
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
@@ -432,22 +424,16 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.startCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.startCoroutine(this, routine); }
 
 		public Coroutine StartCoroutine(string methodName)
 		{
 			IEnumerator routine = (IEnumerator)Engine.invokeMethod(this, methodName);
-			return routine == null ? null : Engine.startCoroutine(this, routine, methodName);
+			return routine == null ? null : Engine.startCoroutine(this, routine);
 		}
 
-		public void StopCoroutine(string methodName) { Engine.stopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { Engine.stopCoroutines(this, null); }
 		public void Invoke(string methodName, float time) { Engine.invoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.cancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.cancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.isInvoking(this, methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -219,7 +219,6 @@ namespace UnityEngine
 		public Collider collider;
 
 		public Transform transform { get { return collider ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
 	}
 
 	public static class Physics
@@ -369,7 +368,7 @@ namespace UnityEngine
 			{
 				if (c is MonoBehaviour && !c.m_destroyed)
 				{
-					Engine.sendMessage(c, "OnTriggerEnter", other, true);
+					Engine.sendMessage(c, "OnTriggerEnter", other);
 				}
 			}
 		}

@@ -222,7 +222,6 @@ namespace UnityEngine
 
 		public void SetVertexCount(int count) { System.Array.Resize(ref m_positions, count); }
 		public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
-		public Vector3 GetPosition(int index) { return m_positions[index]; }
 	}
 
 	// Plays from Awake for its duration.

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		internal static float s_time;
 		internal static float s_deltaTime;
-		internal static float s_unscaledDeltaTime;
 		internal static float s_realtime;
 		internal static float s_levelLoadTime;
 		internal static bool s_inFixedUpdate;
@@ -19,13 +18,12 @@ namespace UnityEngine
 
 		public static float time { get { return s_time; } }
 		public static float deltaTime { get { return s_inFixedUpdate ? fixedDeltaTime * timeScale : s_deltaTime; } }
-		public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
 		public static float realtimeSinceStartup { get { return s_realtime; } }
 		public static float timeSinceLevelLoad { get { return s_time - s_levelLoadTime; } }
 
 		internal static void reset()
 		{
-			s_time = s_deltaTime = s_unscaledDeltaTime = s_realtime = s_levelLoadTime = 0;
+			s_time = s_deltaTime = s_realtime = s_levelLoadTime = 0;
 			s_inFixedUpdate = false;
 			timeScale = 1f;
 			fixedDeltaTime = 0.02f;
@@ -94,8 +92,6 @@ namespace UnityEngine
 			Object obj = Load(path);
 			return systemTypeInstance.IsInstanceOfType(obj) ? obj : null;
 		}
-
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 	}
 
 	public static class PlayerPrefs
@@ -119,7 +115,6 @@ namespace UnityEngine
 		}
 
 		public static void SetFloat(string key, float value) { s_values[key] = value; }
-		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
 	}
 
 	public enum KeyCode
@@ -185,7 +180,6 @@ namespace UnityEngine
 		internal static System.IO.TextWriter s_log = Console.Error;
 
 		public static void Log(object message) { s_log.WriteLine(message); }
-		public static void LogWarning(object message) { s_log.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { s_log.WriteLine("Error: " + message); }
 		public static void LogException(Exception exception) { s_log.WriteLine("Exception: " + exception); }
 	}

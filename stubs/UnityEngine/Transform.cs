@@ -156,7 +156,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
@@ -168,8 +167,6 @@ namespace UnityEngine
 			Quaternion q = Quaternion.Euler(eulers);
 			rotation = relativeTo == Space.Self ? rotation * q : q * rotation;
 		}
-
-		public void Translate(Vector3 translation) { position = position + rotation * translation; }
 	}
 
 	public class RectTransform : Transform
