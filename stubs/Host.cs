@@ -98,7 +98,7 @@ public static class Host
 		{
 			id = Math.Max(id, p.ID + 1);
 		}
-		PhotonPlayer player = new PhotonPlayer(false, id, name);
+		PhotonPlayer player = new PhotonPlayer(id, name);
 		PhotonNetwork.s_players.Add(player);
 		Engine.broadcast("OnPhotonPlayerConnected", player);
 		return player;

@@ -49,8 +49,6 @@ namespace UnityEngine
 
 		public Bounds(Vector3 min, Vector3 max) { this.min = min; this.max = max; }
 
-		public Vector3 center { get { return (min + max) * 0.5f; } }
-
 		public bool Contains(Vector3 p)
 		{
 			return p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
