@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public static class Program
 {
 	const string USAGE = "options: --mode <DeathMatch|GlassCannons|Flagger|Elimination|Ringu|RedVSBlue|Juicer|GrandPrix|0-7> --humans <1-4>"
-		+ " --bots <0-5> --difficulty <0-2> --length <0-3> --random --dummy --campaign --scenario <0-3> --car <0-3>"
+		+ " --bots <0-4> --difficulty <0-2> --length <0-3> --random --dummy --campaign --scenario <0-3> --car <0-3>"
 		+ " --thrust <-1..1> --steer <-1..1> --fire --time <seconds> --seed <n> --log";
 
 	static float s_time;
@@ -31,7 +31,7 @@ public static class Program
 		int mode = Array.IndexOf(Scenes.MODES, modeName);
 		int humans = int.Parse(get(o, "humans", "1"));
 		int bots = int.Parse(get(o, "bots", "3"));
-		if (mode < 0 && !int.TryParse(modeName, out mode) || mode < 0 || mode >= Scenes.MODES.Length || humans < 1 || humans > 4 || bots < 0 || bots > 5)
+		if (mode < 0 && !int.TryParse(modeName, out mode) || mode < 0 || mode >= Scenes.MODES.Length || humans < 1 || humans > 4 || bots < 0 || bots > 4)
 		{
 			Console.Error.WriteLine(USAGE);
 			return 2;
@@ -45,9 +45,6 @@ public static class Program
 		PUNRaceManager.SINGLE_PLAYER_CAMPAIGN = o.ContainsKey("campaign");
 		PUNRaceManager.SCENARIO_INDEX = int.Parse(get(o, "scenario", "1"));
 		Match.setup(mode, humans, bots, int.Parse(get(o, "difficulty", "1")), int.Parse(get(o, "length", "0")), o.ContainsKey("random"));
-		Host.setAxis("VerticalPlayer", float.Parse(get(o, "thrust", "0"), System.Globalization.CultureInfo.InvariantCulture));
-		Host.setAxis("HorizontalPlayer", float.Parse(get(o, "steer", "0"), System.Globalization.CultureInfo.InvariantCulture));
-		Host.setAxis("FirePlayer", o.ContainsKey("fire") ? 1f : 0f);
 
 		PUNRaceManager race = Match.start(humans, int.Parse(get(o, "car", "0")));
 		if (race == null)
@@ -55,6 +52,12 @@ public static class Program
 			Console.WriteLine("the race did not load");
 			return 1;
 		}
+		// The keys are held only once the car-select screen, which reads them too, is gone.
+		Host.setAxis("VerticalPlayer", float.Parse(get(o, "thrust", "0"), System.Globalization.CultureInfo.InvariantCulture));
+		Host.setAxis("HorizontalPlayer", float.Parse(get(o, "steer", "0"), System.Globalization.CultureInfo.InvariantCulture));
+		Host.setAxis("FirePlayer", o.ContainsKey("fire") ? 1f : 0f);
+		// The race's first frame sets its mode; the master picks it then when it is random.
+		step(race);
 		Console.WriteLine("scene " + Application.loadedLevelName + ": " + race.mode + ", " + humans + " human(s), " + bots + " bot(s)");
 		float limit = float.Parse(get(o, "time", "300"), System.Globalization.CultureInfo.InvariantCulture);
 		ScoreManager score = race.GetComponent<ScoreManager>();

@@ -184,7 +184,7 @@ public static class Scenes
 		make("FlagLocation2", null, new Vector3(30, 0, -10), typeof(FlagLocation));
 		for (int i = 0; i < 4; i++)
 		{
-			make("RinguLocation" + i, null, new Vector3(i % 2 == 0 ? -20 : 20, 1, i < 2 ? -5 : 15), typeof(RinguLocation));
+			make("RinguLocation" + i, null, new Vector3(i % 2 == 0 ? -35 : 35, 1, i < 2 ? -25 : 35), typeof(RinguLocation));
 		}
 
 		GameObject health = make("HealthPickup", null, new Vector3(-40, 1, 0), typeof(SphereCollider), typeof(HealthItem));
@@ -391,7 +391,8 @@ public static class Scenes
 		else
 		{
 			body.isKinematic = true;
-			car.AddComponent<NavMeshAgent>();
+			// Wide enough to keep the 2 x 4 cars apart.
+			car.AddComponent<NavMeshAgent>().radius = 2f;
 			if (moving)
 			{
 				ExampleAIController ai = car.AddComponent<ExampleAIController>();
@@ -412,6 +413,8 @@ public static class Scenes
 		Rocket r = rocket.GetComponent<Rocket>();
 		r.isDummyRocket = false;
 		r.isHSRocket = true;
+		// Locks form within about 28 units: a locked rocket keeps its target until it is nearly there.
+		r.LostDistance = 3f;
 		return rocket;
 	}
 
@@ -442,7 +445,8 @@ public static class Scenes
 	{
 		GameObject truck = make("Truck", null, typeof(Rigidbody), typeof(BoxCollider), typeof(PhotonView), typeof(NavMeshAgent),
 			typeof(PlayerHealth), typeof(ReticleState), typeof(TruckWanderer));
-		truck.layer = 16;
+		// Layer 12 is no car's (humans use 8-11, bots 13-16), so enemies never pass for a car.
+		truck.layer = 12;
 		truck.GetComponent<Rigidbody>().isKinematic = true;
 		truck.GetComponent<BoxCollider>().center = Vector3.zero;
 		truck.GetComponent<BoxCollider>().size = new Vector3(3, 2, 5);
@@ -454,8 +458,9 @@ public static class Scenes
 		TruckWanderer wanderer = truck.GetComponent<TruckWanderer>();
 		wanderer.agent = truck.GetComponent<NavMeshAgent>();
 		GameObject gun = make("TruckGun", truck.transform, new Vector3(0, 0, 3.5f), typeof(Gun));
-		gun.layer = 16;
+		gun.layer = 12;
 		gun.GetComponent<Gun>().fireTime = 3f;
+		gun.GetComponent<Gun>().ownerName = "Truck";
 		wanderer.gun = gun.GetComponent<Gun>();
 		return truck;
 	}
@@ -482,7 +487,7 @@ public static class Scenes
 			waves.spawnPoints[i] = make("WaveSpawn" + i, level.transform, new Vector3(i * 20 - 20, 1, 60)).transform;
 		}
 		GameObject statue = make("angelStatue", level.transform, new Vector3(0, 0, -40), typeof(PhotonView), typeof(BoxCollider), typeof(PlayerHealth));
-		statue.layer = 15;
+		statue.layer = 19;
 		statue.GetComponent<BoxCollider>().center = new Vector3(0, 3, 0);
 		statue.GetComponent<BoxCollider>().size = new Vector3(4, 6, 4);
 		PlayerHealth statueHealth = statue.GetComponent<PlayerHealth>();
@@ -491,10 +496,11 @@ public static class Scenes
 		statueHealth.isPlayerObject = false;
 		// The turret and the trucks aim level from where they stand, 1 up: their guns sit there.
 		GameObject turret = make("Turret", level.transform, new Vector3(40, 1, 20), typeof(Turret));
-		turret.layer = 16;
+		turret.layer = 12;
 		GameObject turretGun = make("TurretGun", turret.transform, typeof(Gun));
-		turretGun.layer = 16;
+		turretGun.layer = 12;
 		turretGun.GetComponent<Gun>().fireTime = 2f;
+		turretGun.GetComponent<Gun>().ownerName = "Turret";
 		turret.GetComponent<Turret>().gun = turretGun.GetComponent<Gun>();
 		TruckSpawner spawner = make("TruckSpawner", level.transform, new Vector3(-40, 1, 60), typeof(TruckSpawner)).GetComponent<TruckSpawner>();
 		spawner.objectToSpawn = truck;

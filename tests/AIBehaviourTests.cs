@@ -29,6 +29,15 @@ public class AIBehaviourTests
 		Assert.True(player.GetComponent<PlayerHealth>().getHealthAsScalar() < 0.5f);
 	}
 
+	// Four bots spread out around the power weapon instead of piling onto it, so their rockets hit.
+	[Fact]
+	public void fourBotsInADeathMatchScoreKills()
+	{
+		Harness.race(0, 1, 4, 2);
+		Harness.run(30f);
+		Assert.Contains(Host.scoreFlashes, f => f.Contains("AI</color> killed"));
+	}
+
 	// The first decision after the 3 s reaction time: ring, flag, player (glass cannons, first campaign
 	// scenarios) or else the power weapon; the agent stops 15 short of a player, on a pickup.
 	[Theory]

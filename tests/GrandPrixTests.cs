@@ -48,14 +48,25 @@ public class GrandPrixTests
 	{
 		PUNRaceManager race = campaign(1);
 		PlayerHealth statue = GameObject.Find("angelStatue").GetComponent<PlayerHealth>();
-		statue.damage(50, "Truck(Clone)", 16, true);
+		statue.damage(50, "Truck(Clone)", 12, true);
 		Harness.run(0.1f);
 		Assert.Equal(0.75f, Harness.find<StatueHealthUI>().bar.size, 2);
-		statue.damage(200, "Truck(Clone)", 16, true);
+		statue.damage(200, "Truck(Clone)", 12, true);
 		Harness.run(0.5f);
 		Assert.Null(Harness.find<StatueHealthUI>());
 		Assert.True(race.isGameOver());
 		Assert.Equal("YOU LOST!", race.gameOverText.text);
+	}
+
+	// The turret's layer is no car's, so it shoots the fourth bot, on the last bot layer, when it is nearest.
+	[Fact]
+	public void theTurretShootsTheFourthBotWhenItIsNearest()
+	{
+		GroupB.race(7, 4, 0, true);
+		GameObject bot = Harness.all<Player>().Single(p => p.gameObject.layer == 16).gameObject;
+		bot.transform.position = new Vector3(40, 0, 26);
+		Harness.run(3f);
+		Assert.True(bot.GetComponent<PlayerHealth>().getHealth() < 100f);
 	}
 
 	[Fact]

@@ -30,6 +30,18 @@ public class RinguTests
 		Assert.Equal(1, Kart.clips(race, "redLead"));
 	}
 
+	// The ring moves farther than a bot drives in its 1 s cooldown, so a lone bot keeps scoring to the limit.
+	[Fact]
+	public void aLoneBotTakesTheRingUpToTheLimit()
+	{
+		PUNRaceManager race = Harness.race(4, 1, 1);
+		for (int i = 0; i < 3600 && !race.isGameOver(); i++)
+		{
+			Host.step(Match.FRAME);
+		}
+		Assert.Contains("Roboto AI</color> 10 Points!", Kart.board(race));
+	}
+
 	[Fact]
 	public void theRingIgnoresEveryCarForASecondAfterAPoint()
 	{

@@ -17,20 +17,25 @@ public class TargetingHudTests
 
 	static Host.GuiCall[] drawn(Texture texture) { return Host.guiCalls.Where(c => c.texture == texture).ToArray(); }
 
-	// Job 22: a car ahead is prelocked then locked, and the player's next rocket homes on it.
+	// Job 22: a car ahead and aside is prelocked then locked, and the player's next rocket homes on it and hits.
 	[Fact]
-	public void aCarAheadIsLockedAndTheNextRocketHomesOnIt()
+	public void aCarAheadIsLockedAndTheNextRocketHomesOnItAndHits()
 	{
 		Harness.race(6);
 		GameObject player = Harness.car("Player0");
-		ReticleState target = dummy(0, -3.6f, 21, 13).GetComponent<ReticleState>();
+		ReticleState target = dummy(0, 0, 0, 13).GetComponent<ReticleState>();
+		target.transform.position = player.transform.TransformPoint(new Vector3(6, 0, 20));
 		Harness.run(0.03f);
 		Equal(1, target.GetState());
 		Null(player.GetComponent<ReticleSystem2>().GetTargetLocked());
 		Harness.run(0.5f);
 		Equal(2, target.GetState());
+		// The new car's 2 s of invulnerability pass.
+		Harness.run(1.5f);
 		player.GetComponentInChildren<Gun>().fire();
 		Same(target.transform, Harness.all<Rocket>().Last().m_Target);
+		Harness.run(1f);
+		True(target.GetComponent<PlayerHealth>().getHealth() < 100f);
 	}
 
 	[Fact]

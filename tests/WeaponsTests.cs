@@ -58,9 +58,9 @@ public class WeaponsTests
 		Harness.run(0.5f);
 		Assert.True(homing.transform.position.x > 2f);
 		Assert.Equal(0f, free.transform.position.x, 3);
-		Harness.run(1.5f);
+		Harness.run(2f);
 		Assert.Null(homing.m_Target);
-		Harness.run(17f);
+		Harness.run(16.5f);
 		Assert.True(free);
 		Harness.run(1.1f);
 		Assert.False(free);

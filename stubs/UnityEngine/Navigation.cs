@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's navigation on a flat world: the agent drives straight at its destination.
+// Stand-in for the Unity engine's navigation on a flat world: the agent drives straight at its destination
+// and keeps its radius clear of the other agents.
 namespace UnityEngine
 {
 	public enum NavMeshPathStatus
@@ -36,6 +37,7 @@ namespace UnityEngine
 		public float speed = 3.5f;
 		public float acceleration = 8f;
 		public float stoppingDistance;
+		public float radius = 0.5f;
 		Vector3 m_destination;
 		bool m_hasDestination;
 		float m_speed;
@@ -82,8 +84,24 @@ namespace UnityEngine
 			m_speed = Mathf.Min(speed, m_speed + acceleration * Time.deltaTime);
 			float step = Mathf.Min(m_speed * Time.deltaTime, dist);
 			transform.position = transform.position + dir * step;
+			keepApart(dir);
 			transform.rotation = Quaternion.LookRotation(dir);
 			m_velocity = dist - step <= 0.01f ? Vector3.zero : dir * m_speed;
+		}
+
+		// Steps out of every other agent's radius, sideways when they stand on the same point.
+		void keepApart(Vector3 dir)
+		{
+			foreach (NavMeshAgent other in (NavMeshAgent[])FindObjectsOfType(typeof(NavMeshAgent)))
+			{
+				Vector3 away = transform.position - other.transform.position;
+				away.y = 0;
+				float gap = radius + other.radius - away.magnitude;
+				if (other != this && other.enabled && gap > 0)
+				{
+					transform.position = transform.position + (away.magnitude > 0.01f ? away.normalized : Vector3.Cross(Vector3.up, dir)) * gap;
+				}
+			}
 		}
 	}
 }
