@@ -47,6 +47,7 @@ public class CarSelectionMenu : MonoBehaviour {
 	private void ResetCameras(SmoothFollow2[] _camera, int _num)
 	{
 		for (int i = 0; i < _num; i++) {
+			_camera[i].GetComponent<SelectCarCamera>().enabled = false;
 			if(i == 0){
 				_camera[i].GetComponent<Camera>().rect = new Rect(0f,0f,1f,1f);
 			}else{

@@ -18,7 +18,9 @@ public class GunUI : MonoBehaviour
 	{
 		if (player)
 		{
-			m_text.text = player.getWeaponAmmo().ToString();
+			// The gun that never runs out (negative ammo) shows no count.
+			int ammo = player.getWeaponAmmo();
+			m_text.text = ammo < 0 ? string.Empty : ammo.ToString();
 		}
 	}
 }

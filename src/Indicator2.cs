@@ -65,7 +65,7 @@ public class Indicator2 : MonoBehaviour
         {
             //hide the offscreen sprite
             offSprite.rectTransform.position = offScreen;
-            if (centerRect.Contains(position))//if the position is in the center of the screen
+            if (centerRect.Contains(m_Camera.ViewportToScreenPoint(screenpos)))//if the position is in the center of the screen
             {
                 // Show the target sprite
                 targetSprite.rectTransform.position = new Vector3(position.x, position.y, 0);

@@ -13,15 +13,16 @@ public class KartController : MonoBehaviour
 	public float acceleration = 2.0f;
 	public float turnSpeed = 90.0f;
 	public float boostSpeed = 20.0f;
-	// How far below the car's position the ground still counts.
-	public float groundDistance = 1.0f;
+	// How far below the car's body the ground still counts.
+	public float groundDistance = 0.1f;
 
-	private float m_rayLift = 0.5f;
 	private Rigidbody m_body;
+	private Collider m_collider;
 
 	void Awake()
 	{
 		m_body = GetComponent<Rigidbody>();
+		m_collider = GetComponent<Collider>();
 	}
 
 	public bool IsGrounded
@@ -45,7 +46,8 @@ public class KartController : MonoBehaviour
 
 	public float MPH
 	{
-		get { return m_body.velocity.magnitude * 2.237f; }
+		// Along the car's heading: negative when reversing.
+		get { return Vector3.Dot(m_body.velocity, transform.forward) * 2.237f; }
 	}
 
 	public void Jump(float power)
@@ -79,7 +81,8 @@ public class KartController : MonoBehaviour
 	/// </summary>
 	private Collider findGround()
 	{
-		RaycastHit[] hits = Physics.RaycastAll(transform.position + Vector3.up * m_rayLift, Vector3.down, m_rayLift + groundDistance);
+		Bounds body = m_collider.bounds;
+		RaycastHit[] hits = Physics.RaycastAll(body.center, Vector3.down, body.extents.y + groundDistance);
 		Collider ground = null;
 		float nearest = float.MaxValue;
 		for (int i = 0; i < hits.Length; i++)

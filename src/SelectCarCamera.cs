@@ -21,6 +21,7 @@ public class SelectCarCamera : MonoBehaviour
 		m_follow = GetComponent<SmoothFollow2>();
 		m_player = Rewired.ReInput.players.GetPlayer(playerIndex);
 		m_choosing = true;
+		enabled = true;
 		isReady = false;
 		showCar();
 	}

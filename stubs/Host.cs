@@ -107,6 +107,14 @@ public static class Host
 	public static void removeRemotePlayer(PhotonPlayer player)
 	{
 		PhotonNetwork.s_players.Remove(player);
+		// As PUN does by default, the leaver's networked objects go with them.
+		foreach (PhotonView view in (PhotonView[])UnityEngine.Object.FindObjectsOfType(typeof(PhotonView)))
+		{
+			if (view.ownerId == player.ID)
+			{
+				UnityEngine.Object.Destroy(view.gameObject);
+			}
+		}
 		Engine.broadcast("OnPhotonPlayerDisconnected", player);
 		if (PhotonNetwork.masterClient == player)
 		{

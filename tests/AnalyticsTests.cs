@@ -12,7 +12,7 @@ public class AnalyticsTests
 	{
 		Harness.fresh();
 		Custom_Analytics.AddString("stale", "x");
-		GroupD.add<CustomEventButton>("PlayButton", b => { }).SendEvent("PlayPressed");
+		Harness.add<CustomEventButton>("PlayButton", b => { }).SendEvent("PlayPressed");
 		Equal("PlayPressed", Host.analyticsEvents[0].Key);
 		Equal(new Dictionary<string, object> { { "PlayPressed", 1 } }, sent(0));
 	}

@@ -15,8 +15,8 @@ public class AudioTests
 		int from = announcer.playedClips.Count;
 		Harness.car("Roboto AI").GetComponent<PlayerHealth>().damage(1000, "Player0", 8, false);
 		Harness.run(1.5f);
-		Equal(new[] { "firstBlood" }, GroupD.played(announcer, from));
-		StartsWith("med", GroupD.music.clip.name);
+		Equal(new[] { "firstBlood" }, Harness.played(announcer, from));
+		StartsWith("med", Harness.music.clip.name);
 	}
 
 	[Fact]
@@ -29,7 +29,7 @@ public class AudioTests
 			int from = announcer.playedClips.Count;
 			Harness.find<AudioManager>().killedPlayer(spree, 8);
 			Harness.run(0.6f);
-			Equal(new[] { lines[spree] }, GroupD.played(announcer, from));
+			Equal(new[] { lines[spree] }, Harness.played(announcer, from));
 		}
 	}
 
@@ -46,14 +46,14 @@ public class AudioTests
 		audio.checkLead(9);
 		audio.checkLead(8);
 		Harness.run(0.6f);
-		Equal(new[] { "firstBlood", "blueLead", "threeKills" }, GroupD.played(announcer, from));
+		Equal(new[] { "firstBlood", "blueLead", "threeKills" }, Harness.played(announcer, from));
 		string[] colours = { "red", "blue", "green", "yellow", null, "purple", "white", "orange", "black" };
 		for (int i = 0; i < colours.Length; i++)
 		{
 			from = announcer.playedClips.Count;
 			audio.playClip(8 + i);
 			Harness.run(0.6f);
-			Equal(colours[i] == null ? new string[0] : new[] { colours[i] + "Lead" }, GroupD.played(announcer, from));
+			Equal(colours[i] == null ? new string[0] : new[] { colours[i] + "Lead" }, Harness.played(announcer, from));
 		}
 	}
 
@@ -69,7 +69,7 @@ public class AudioTests
 		race.killedByABot();
 		race.endRace();
 		Harness.run(0.6f);
-		Equal(new[] { "firstBlood", "killedByBot" }, GroupD.played(announcer, from));
+		Equal(new[] { "firstBlood", "killedByBot" }, Harness.played(announcer, from));
 	}
 
 	[Fact]
@@ -78,14 +78,14 @@ public class AudioTests
 		Harness.fresh();
 		AudioSource source = new GameObject("Source", typeof(AudioSource)).GetComponent<AudioSource>();
 		AudioClips set = new AudioClips();
-		set.audioClips = GroupD.clips("a", "b", "c");
-		GroupD.make("Jukebox", null, go => go.GetComponent<Jukebox>().musicClips = GroupD.clips("x", "y", "z"), typeof(Jukebox));
+		set.audioClips = Harness.clips("a", "b", "c");
+		Harness.make("Jukebox", null, go => go.GetComponent<Jukebox>().musicClips = Harness.clips("x", "y", "z"), typeof(Jukebox));
 		for (int i = 0; i < 6; i++)
 		{
 			set.playClip(source);
 		}
 		Harness.run(5.5f);
-		foreach (AudioSource s in new[] { source, GroupD.music })
+		foreach (AudioSource s in new[] { source, Harness.music })
 		{
 			Equal(6, s.playedClips.Count);
 			Equal(3, s.playedClips.Take(3).Distinct().Count());
@@ -99,18 +99,18 @@ public class AudioTests
 		Harness.fresh();
 		Match.setup(6, 1, 0, 1, 0, false);
 		Host.loadScene(0);
-		Equal("menuMusic", GroupD.music.clip.name);
-		True(GroupD.music.loop);
+		Equal("menuMusic", Harness.music.clip.name);
+		True(Harness.music.loop);
 		Match.start(1, 0);
 		Harness.run(3.5f);
-		Equal(new[] { "low", "low", "low", "low" }, GroupD.played(GroupD.music, GroupD.music.playedClips.Count - 4));
+		Equal(new[] { "low", "low", "low", "low" }, Harness.played(Harness.music, Harness.music.playedClips.Count - 4));
 		BaseGameManager.setKillStreak(2);
 		Harness.run(1f);
-		StartsWith("high", GroupD.music.clip.name);
+		StartsWith("high", Harness.music.clip.name);
 		BaseGameManager.gameOver();
 		BaseGameManager.gameOver();
 		Harness.run(3f);
-		Equal("gameOverMusic", GroupD.music.clip.name);
-		Equal(1, GroupD.music.playedClips.Count(c => c.name == "gameOverMusic"));
+		Equal("gameOverMusic", Harness.music.clip.name);
+		Equal(1, Harness.music.playedClips.Count(c => c.name == "gameOverMusic"));
 	}
 }

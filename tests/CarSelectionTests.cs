@@ -10,7 +10,7 @@ public class CarSelectionTests
 		Harness.fresh();
 		Match.setup(0, humans, 0, 1, 0, false);
 		Host.loadScene(0);
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		return Harness.find<CarSelectionMenu>();
 	}
 
@@ -28,6 +28,22 @@ public class CarSelectionTests
 		Transform body = Harness.car("Player0").transform.Find("Body");
 		Equal("Kar_03_Model", body.GetComponent<CarSelectionModel>().CarModelName);
 		NotNull(body.Find("Body"));
+	}
+
+	// Back ends the choice: fire on the main screen loads no race until Play starts it again.
+	[Fact]
+	public void afterBackFireLoadsNoRaceUntilPlayIsPressedAgain()
+	{
+		CarSelectionMenu m = menu(1);
+		m.Init();
+		m.Back();
+		Host.pressPadButton(0, "FireGun");
+		Harness.run(0.1f);
+		Equal(0, Application.loadedLevel);
+		m.Init();
+		Host.pressPadButton(0, "FireGun");
+		Harness.run(0.1f);
+		Equal(1, Application.loadedLevel);
 	}
 
 	[Theory]

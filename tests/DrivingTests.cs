@@ -101,12 +101,12 @@ public class DrivingTests
 		Host.step(Match.FRAME);
 		Assert.Equal(5f, body.velocity.y, 1);
 		Assert.Contains(controller.jumpAC, car.GetComponent<AudioSource>().playedClips);
-		Harness.run(2f);
-		car.transform.position += new Vector3(0, 10, 0);
-		body.velocity = Vector3.zero;
+		// 0.2 s into the jump the car is off the ground: a second jump adds no lift.
+		Harness.run(0.2f);
+		float rising = body.velocity.y;
 		Host.pressPadButton(0, "Jump");
 		Host.step(Match.FRAME);
-		Assert.True(body.velocity.y <= 0f);
+		Assert.True(body.velocity.y < rising);
 	}
 
 	[Fact]
@@ -129,7 +129,8 @@ public class DrivingTests
 		GameObject.Find("Ground").tag = groundTag;
 		car.transform.position += Vector3.up;
 		car.transform.rotation = Quaternion.Euler(0, 0, 180);
-		Harness.run(1.2f);
+		// Righting restarts each frame while the roof touches the road.
+		Harness.run(2.5f);
 		Assert.Equal(upY, car.transform.up.y, 2);
 	}
 

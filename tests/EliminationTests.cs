@@ -7,14 +7,14 @@ public class EliminationTests
 	[Fact]
 	public void aBotOutOfItsThreeLivesIsEliminatedAndTheLastCarLeftEndsTheRace()
 	{
-		PUNRaceManager race = GroupB.race(3, 1);
+		PUNRaceManager race = Harness.dummyRace(3, 1);
 		for (int life = 0; life < 2; life++)
 		{
-			GroupB.kill(GroupB.health("DUMMY AI"), "Player0", 8, false);
+			Harness.kill(Harness.health("DUMMY AI"), "Player0", 8, false);
 		}
 		Assert.True(Harness.car("DUMMY AI"));
 		Assert.False(race.isGameOver());
-		GroupB.health("DUMMY AI").damage(1000f, "Player0", 8, false);
+		Harness.health("DUMMY AI").damage(1000f, "Player0", 8, false);
 		Harness.run(0.1f);
 		Assert.True(Harness.find<AISpawn>().isDead());
 		Assert.True(race.isGameOver());
@@ -24,13 +24,13 @@ public class EliminationTests
 	[Fact]
 	public void theRaceEndsWhenNoHumanIsLeftThoughBotsAre()
 	{
-		PUNRaceManager race = GroupB.race(3, 2);
+		PUNRaceManager race = Harness.dummyRace(3, 2);
 		for (int life = 0; life < 2; life++)
 		{
-			GroupB.kill(GroupB.health("Player0"), "DUMMY AI", 13, true);
+			Harness.kill(Harness.health("Player0"), "DUMMY AI", 13, true);
 		}
 		Assert.False(race.isGameOver());
-		GroupB.health("Player0").killSelf();
+		Harness.health("Player0").killSelf();
 		Harness.run(0.1f);
 		Assert.True(Harness.find<CarSpawn>().isDead());
 		Assert.True(race.isGameOver());
@@ -39,7 +39,7 @@ public class EliminationTests
 	[Fact]
 	public void anEliminationIsAnnouncedWhileMoreThanOneIsLeft()
 	{
-		PUNRaceManager race = GroupB.race(3, 2);
+		PUNRaceManager race = Harness.dummyRace(3, 2);
 		race.playerEliminatedRPC("Roboto AI", true);
 		Assert.Contains("<color=red>Roboto AI</color> players eliminated!", Host.scoreFlashes);
 		Assert.False(race.isGameOver());
@@ -51,7 +51,7 @@ public class EliminationTests
 	[Fact]
 	public void checkForAllDeadEndsTheRaceWhenEveryBotIsOut()
 	{
-		PUNRaceManager race = GroupB.race(3, 2);
+		PUNRaceManager race = Harness.dummyRace(3, 2);
 		GameModeElimination mode = (GameModeElimination)race.m_baseGameMode;
 		AISpawn[] bots = Harness.all<AISpawn>();
 		foreach (AISpawn bot in bots)
@@ -76,7 +76,7 @@ public class EliminationTests
 	[InlineData(3, true, false)]
 	public void checkForAllDeadOnlineReadsEachPlayersDeaths(int remoteDeaths, bool uncounted, bool ends)
 	{
-		PUNRaceManager race = GroupB.race(3, 0);
+		PUNRaceManager race = Harness.dummyRace(3, 0);
 		PhotonNetwork.offlineMode = false;
 		Host.connect();
 		PhotonPlayer remote = Host.addRemotePlayer("Remote");

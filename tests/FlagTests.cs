@@ -17,12 +17,12 @@ public class FlagTests
 		Flag flag = Harness.find<Flag>();
 		Assert.True(onALocation(flag));
 		GameObject car = Harness.car("Player1");
-		Kart.to(car, flag.transform.position);
+		Harness.moveTo(car, flag.transform.position);
 		Assert.Same(car.transform, flag.transform.parent);
-		Assert.Equal(1, Kart.clips(race, "gotTheFlag1"));
+		Assert.Equal(1, Harness.clipsPlayed(race, "gotTheFlag1"));
 		Harness.run(3.5f);
-		Assert.Contains("Player1</color> 3 Points!", Kart.board(race));
-		Assert.Contains("Player0</color> 0 Points!", Kart.board(race));
+		Assert.Contains("Player1</color> 3 Points!", Harness.scoreboard(race));
+		Assert.Contains("Player0</color> 0 Points!", Harness.scoreboard(race));
 	}
 
 	[Fact]
@@ -30,8 +30,8 @@ public class FlagTests
 	{
 		Harness.race(2);
 		GameObject car = Harness.car("Player0");
-		Kart.to(car, Harness.find<Flag>().transform.position);
-		Kart.to(car, new Vector3(10, 0, 30));
+		Harness.moveTo(car, Harness.find<Flag>().transform.position);
+		Harness.moveTo(car, new Vector3(10, 0, 30));
 		car.GetComponent<PlayerHealth>().killSelf();
 		Harness.run(0.1f);
 		Flag flag = Assert.Single(Harness.all<Flag>());

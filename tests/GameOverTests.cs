@@ -7,10 +7,10 @@ public class GameOverTests
 	[Fact]
 	public void theEndOfARaceClearsTheCarsPlaysGameOverMusicFadesAndLoadsTheNextArena()
 	{
-		PUNRaceManager race = GroupB.race(0, 1);
+		PUNRaceManager race = Harness.dummyRace(0, 1);
 		race.endRace();
 		Harness.run(0.1f);
-		Assert.Equal(0, GroupB.count<Player>());
+		Assert.Equal(0, Harness.count<Player>());
 		Assert.True(race.fadeOut.activeSelf);
 		Assert.Contains(Harness.all<AudioSource>(), a => a.isPlaying && a.clip && a.clip.name == "gameOverMusic");
 		Harness.run(5f);
@@ -21,7 +21,7 @@ public class GameOverTests
 	[Fact]
 	public void afterTheFourthArenaTheFirstComesAgain()
 	{
-		GroupB.race(0, 0);
+		Harness.dummyRace(0, 0);
 		Host.loadScene(4);
 		Harness.run(4.5f);
 		Harness.find<PUNRaceManager>().endRace();
@@ -37,7 +37,7 @@ public class GameOverTests
 	[InlineData(0, 350, true, 350, 0, 0, "")]
 	public void theLeaderWinsExpOnceAndLevelsUnlockCars(int where, int exp, bool lead, int newExp, int car3, int car4, string result)
 	{
-		PUNRaceManager race = GroupB.race(0, 1, 0, where == 1);
+		PUNRaceManager race = Harness.dummyRace(0, 1, 0, where == 1);
 		PUNRaceManager.SCENARIO_INDEX = 2;
 		PlayerPrefs.SetInt("EXP", exp);
 		PlayerPrefs.SetInt("MAX_LEVEL", exp / 100);
@@ -48,7 +48,7 @@ public class GameOverTests
 		}
 		if (lead)
 		{
-			GroupB.health("DUMMY AI").damage(1000f, "Player0", 8, false);
+			Harness.health("DUMMY AI").damage(1000f, "Player0", 8, false);
 		}
 		race.endRace();
 		race.endRace();
@@ -71,16 +71,16 @@ public class GameOverTests
 	[InlineData(4)]
 	public void gameOverClearsFlagsRingsAndTaggedAndListedObjects(int mode)
 	{
-		PUNRaceManager race = GroupB.race(mode, 1);
+		PUNRaceManager race = Harness.dummyRace(mode, 1);
 		GameObject tagged = new GameObject("Tagged");
 		tagged.tag = "Respawn";
 		new GameObject("Remover").AddComponent<RemoveObjsWithTag>().tagName = "Respawn";
 		GameObject listed = new GameObject("Listed");
 		new GameObject("Lister").AddComponent<DestroyOnEnable>().Obj = new GameObject[] { listed };
-		Assert.Equal(1, GroupB.count<Flag>() + GroupB.count<Ringu>());
+		Assert.Equal(1, Harness.count<Flag>() + Harness.count<Ringu>());
 		race.endRace();
 		Harness.run(0.1f);
-		Assert.Equal(0, GroupB.count<Flag>() + GroupB.count<Ringu>());
+		Assert.Equal(0, Harness.count<Flag>() + Harness.count<Ringu>());
 		Assert.False(tagged);
 		Assert.False(listed);
 	}
@@ -88,7 +88,7 @@ public class GameOverTests
 	[Fact]
 	public void reloadLevelSendsItsAnalyticsEventAndRebuildsTheArena()
 	{
-		PUNRaceManager race = GroupB.race(0, 1);
+		PUNRaceManager race = Harness.dummyRace(0, 1);
 		race.reloadLevel();
 		Harness.run(0.1f);
 		Assert.Empty(Harness.all<HealthBar>());
@@ -105,7 +105,7 @@ public class GameOverTests
 	[Fact]
 	public void backToMenuLeavesDisconnectsAndLoadsTheMenuForTheCampaign()
 	{
-		PUNRaceManager race = GroupB.race(0, 0, 0, true);
+		PUNRaceManager race = Harness.dummyRace(0, 0, 0, true);
 		race.backToMenu();
 		Harness.run(1.2f);
 		Assert.Equal(0, Application.loadedLevel);

@@ -31,12 +31,12 @@ public class GrandPrixTests
 	{
 		PUNRaceManager race = campaign(2);
 		Assert.NotNull(GameObject.Find("Level2(Clone)"));
-		Assert.Contains("1</color>  Waves Remaininig!", Kart.board(race));
+		Assert.Contains("1</color>  Waves Remaininig!", Harness.scoreboard(race));
 		StatueHealthUI statueUI = Harness.find<StatueHealthUI>();
 		Assert.True(statueUI.bar.enabled);
 		Assert.Equal(1f, statueUI.bar.size);
 		destroyTrucks();
-		Assert.Contains("0</color>  Waves Remaininig!", Kart.board(race));
+		Assert.Contains("0</color>  Waves Remaininig!", Harness.scoreboard(race));
 		Assert.False(race.isGameOver());
 		destroyTrucks();
 		Assert.True(race.isGameOver());
@@ -62,7 +62,7 @@ public class GrandPrixTests
 	[Fact]
 	public void theTurretShootsTheFourthBotWhenItIsNearest()
 	{
-		GroupB.race(7, 4, 0, true);
+		Harness.dummyRace(7, 4, 0, true);
 		GameObject bot = Harness.all<Player>().Single(p => p.gameObject.layer == 16).gameObject;
 		bot.transform.position = new Vector3(40, 0, 26);
 		Harness.run(3f);

@@ -14,13 +14,13 @@ public class HelperTests
 	{
 		Harness.fresh();
 		Host.addResource("Shot", () => new GameObject("Shot", typeof(DisableAfterTime)));
-		ObjectPooler pool = GroupD.add<ObjectPooler>("Pool", p =>
+		ObjectPooler pool = Harness.add<ObjectPooler>("Pool", p =>
 		{
 			p.pooledObject = (GameObject)Resources.Load("Shot");
 			p.pooledAmount = 2;
 			p.willGrow = false;
 		});
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		GameObject a = pool.GetPolledObject();
 		a.SetActive(true);
 		pool.GetPolledObject().SetActive(true);
@@ -48,16 +48,16 @@ public class HelperTests
 		PhotonView[] cars = { new GameObject("Mine").AddComponent<PhotonView>(), new GameObject("Theirs").AddComponent<PhotonView>() };
 		cars[0].ownerId = 1;
 		cars[1].ownerId = 2;
-		GameObject[] marks = cars.Select(c => GroupD.make("Mark", c.transform, null, typeof(DisableIfMine))).ToArray();
+		GameObject[] marks = cars.Select(c => Harness.make("Mark", c.transform, null, typeof(DisableIfMine))).ToArray();
 		GameObject[] ends = { new GameObject("Listed"), new GameObject("Tagged"), new GameObject("Kept") };
 		ends[1].tag = "NoCheck";
-		GroupD.add<RemoveObjsWithTag>("Cleaner", c =>
+		Harness.add<RemoveObjsWithTag>("Cleaner", c =>
 		{
 			c.GetComponent<DestroyOnEnable>().Obj = new[] { ends[0] };
 			c.tagName = "NoCheck";
 		}, typeof(DestroyOnEnable));
 		BaseGameManager.gameOver();
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		Equal(new[] { !campaign, campaign, offline }, byKind.Select(gone));
 		Equal(new[] { false, true }, marks.Select(m => m.activeSelf));
 		Equal(new[] { true, true, false }, ends.Select(gone));
@@ -69,7 +69,7 @@ public class HelperTests
 		Harness.fresh();
 		GameObject boom = new GameObject("Boom", typeof(CFX_AutoDestructShuriken));
 		GameObject fix = new GameObject("Fix", typeof(ParticleSystem));
-		GroupD.make("Child", fix.transform, null, typeof(ParticleSystem));
+		Harness.make("Child", fix.transform, null, typeof(ParticleSystem));
 		fix.AddComponent<CFX_ShurikenThreadFix>();
 		ParticleSystem[] systems = fix.GetComponentsInChildren<ParticleSystem>();
 		All(systems, p => False(p.enableEmission));
@@ -94,13 +94,13 @@ public class HelperTests
 	{
 		Harness.fresh();
 		Transform ship = new GameObject("Ship").transform;
-		Transform trail = GroupD.make("Trail", ship, null, typeof(Detach)).transform;
-		Transform tilt = GroupD.add<AngleConstrainer>("Tilt", a => a.transform.eulerAngles = new Vector3(60, 10, 300)).transform;
-		Transform cam = GroupD.add<CameraController>("Cam", c => c.target = ship).transform;
-		TopDownPlayer walker = GroupD.add<TopDownPlayer>("Walker", w => { }, typeof(CharacterController));
-		FlightArcadeControl plane = GroupD.add<FlightArcadeControl>("Plane", p => p.KeyboarControl = true, typeof(Rigidbody));
+		Transform trail = Harness.make("Trail", ship, null, typeof(Detach)).transform;
+		Transform tilt = Harness.add<AngleConstrainer>("Tilt", a => a.transform.eulerAngles = new Vector3(60, 10, 300)).transform;
+		Transform cam = Harness.add<CameraController>("Cam", c => c.target = ship).transform;
+		TopDownPlayer walker = Harness.add<TopDownPlayer>("Walker", w => { }, typeof(CharacterController));
+		FlightArcadeControl plane = Harness.add<FlightArcadeControl>("Plane", p => p.KeyboarControl = true, typeof(Rigidbody));
 		Host.setAxis("Horizontal", -1f);
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		ship.position = new Vector3(5, 0, 0);
 		Harness.run(10f);
 		True(trail.parent == null && trail.position == ship.position);
@@ -123,14 +123,14 @@ public class HelperTests
 		Harness.race(6);
 		Equal("Arena1", GameObject.Find("ArenaName").GetComponent<Text>().text);
 		GameObject car = Harness.car("Player0");
-		GroupD.add<Loop>("Loop", l =>
+		Harness.add<Loop>("Loop", l =>
 		{
 			l.transform.position = car.transform.position;
 			l.GetComponent<BoxCollider>().isTrigger = true;
 		}, typeof(BoxCollider));
 		Transform[] modes = Enumerable.Range(0, 3).Select(i => new GameObject("Mode").transform).ToArray();
-		GroupD.add<GameModeInfo>("Info", i => i.GameModes = modes).SetGamemode(1);
-		GroupD.add<TruckSpawner>("Spawner", s =>
+		Harness.add<GameModeInfo>("Info", i => i.GameModes = modes).SetGamemode(1);
+		Harness.add<TruckSpawner>("Spawner", s =>
 		{
 			s.objectToSpawn = (GameObject)Resources.Load("Kar_01_Model");
 			s.unitsToSpawn = 2;

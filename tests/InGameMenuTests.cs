@@ -8,7 +8,7 @@ public class InGameMenuTests
 	static void press(string key)
 	{
 		Host.pressKey(key);
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 	}
 
 	// Job 21: Escape toggles the quit menu and cursor, Return the chat focus; LockCursor hides it.
@@ -31,7 +31,7 @@ public class InGameMenuTests
 		Equal(CursorLockMode.Locked, Cursor.lockState);
 		press("Escape");
 		new GameObject("Lock", typeof(LockCursor));
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		True(!Cursor.visible && Cursor.lockState == CursorLockMode.Locked);
 	}
 }

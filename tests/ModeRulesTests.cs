@@ -6,12 +6,12 @@ public class ModeRulesTests
 	[Fact]
 	public void glassCannonsGivesOneHPAndEndsAtTheTenthKill()
 	{
-		PUNRaceManager race = GroupB.race(1, 1);
-		Assert.Equal(1f, GroupB.health("Player0").getHealth());
+		PUNRaceManager race = Harness.dummyRace(1, 1);
+		Assert.Equal(1f, Harness.health("Player0").getHealth());
 		for (int kill = 0; kill < 10; kill++)
 		{
 			Assert.False(race.isGameOver());
-			GroupB.health("DUMMY AI").damage(10f, "Player0", 8, false);
+			Harness.health("DUMMY AI").damage(10f, "Player0", 8, false);
 			Harness.run(5.1f);
 		}
 		Assert.True(race.isGameOver());
@@ -34,7 +34,7 @@ public class ModeRulesTests
 	[InlineData(6, 0, 0, 0)]
 	public void eachModeEndsOnItsOwnCountAtTheLimitForTheGameLength(int mode, int length, int kills, int points)
 	{
-		PUNRaceManager race = GroupB.race(mode, 0, length);
+		PUNRaceManager race = Harness.dummyRace(mode, 0, length);
 		ScoreManager score = race.GetComponent<ScoreManager>();
 		int k = kills > 0 ? kills : 999, p = points > 0 ? points : 999;
 		score.setKillsRPC(8, k - 1);
@@ -55,7 +55,7 @@ public class ModeRulesTests
 	[InlineData(2, 3)]
 	public void eliminationGivesThreeOrSixLives(int length, int lives)
 	{
-		ScoreManager score = GroupB.race(3, 0, length).GetComponent<ScoreManager>();
+		ScoreManager score = Harness.dummyRace(3, 0, length).GetComponent<ScoreManager>();
 		Assert.Equal("<color=white>Player0</color> " + lives + " Lives!\n", score.playerScoreText.text);
 	}
 }

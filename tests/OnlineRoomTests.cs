@@ -53,7 +53,10 @@ public class OnlineRoomTests
 		{
 			assigner.setCarIndexRPC(p);
 		}
+		// C's car holds its slot until C leaves and the car goes with C.
+		Misc.SetLayerRecursively(Host.spawnAs(c, "CarPrefab", Vector3.zero, Quaternion.identity), 11);
 		Host.removeRemotePlayer(c);
+		Host.step(Match.FRAME);
 		PhotonPlayer e = Host.addRemotePlayer("E");
 		assigner.setCarIndexRPC(e);
 		Equal(new object[] { 2, 5, 3 }, new[] { b, d, e }.Select(p => p.customProperties["carIndex"]));

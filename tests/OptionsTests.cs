@@ -23,14 +23,14 @@ public class OptionsTests
 	{
 		Harness.fresh();
 		PlayerPrefs.SetFloat("SFX", 0.5f);
-		SliderSetter s = GroupD.add<SliderSetter>("Sfx", w =>
+		SliderSetter s = Harness.add<SliderSetter>("Sfx", w =>
 		{
 			w.tog = w.GetComponent<Slider>();
 			w.property = "SFX";
 			w.text0 = w.GetComponent<Text>();
 			w.GetComponent<AudioMixerChanger>().mixer = mixer;
 		}, typeof(Slider), typeof(Text), typeof(AudioMixerChanger));
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		Equal(new object[] { 0.5f, "SFX:50 %", -40f }, new object[] { s.tog.value, s.text0.text, volume() });
 		s.tog.value = 0.257f;
 		s.toggleProperty(s.tog);
@@ -49,15 +49,15 @@ public class OptionsTests
 			PlayerPrefs.SetInt("MUSIC", 1);
 			PlayerPrefs.SetInt("TERRAIN", 0);
 		}
-		OptionToggle toggle = GroupD.add<OptionToggle>("Music", w =>
+		OptionToggle toggle = Harness.add<OptionToggle>("Music", w =>
 		{
 			w.tog = w.GetComponent<Toggle>();
 			w.property = "MUSIC";
 			w.defaultValue = 0;
 			w.GetComponent<AudioMixerChanger>().mixer = mixer;
 		}, typeof(Toggle), typeof(AudioMixerChanger));
-		OptionDropToggle drop = GroupD.add<OptionDropToggle>("Terrain", w => w.property = "TERRAIN", typeof(Dropdown));
-		Host.step(GroupD.F);
+		OptionDropToggle drop = Harness.add<OptionDropToggle>("Terrain", w => w.property = "TERRAIN", typeof(Dropdown));
+		Host.step(Match.FRAME);
 		Equal(new object[] { saved, saved ? 0f : -80f, saved ? 0 : 2 }, new object[] { toggle.tog.isOn, volume(), drop.m_drop.value });
 		toggle.tog.isOn = !saved;
 		toggle.toggleProperty(toggle.tog);
@@ -78,9 +78,9 @@ public class OptionsTests
 		}
 		PlayerPrefs.SetInt("BLEED", 1);
 		PlayerPrefs.SetInt("WATER", saved ? 1 : 2);
-		GameObject go = GroupD.make("World", null, null, typeof(Light), typeof(LightDisabler), typeof(BleedBehavior), typeof(BloomOptimized),
+		GameObject go = Harness.make("World", null, null, typeof(Light), typeof(LightDisabler), typeof(BleedBehavior), typeof(BloomOptimized),
 			typeof(ScriptDisabler), typeof(Terrain), typeof(TerrainDetailQuality), typeof(WaterBase), typeof(WaterSetter));
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		Equal(new object[] { saved ? LightShadows.None : LightShadows.Soft, !saved, true, saved ? 15f : 150f, saved ? WaterQuality.Medium : WaterQuality.High },
 			new object[] { go.GetComponent<Light>().shadows, go.GetComponent<BloomOptimized>() != null, go.GetComponent<BleedBehavior>() != null,
 				go.GetComponent<Terrain>().detailObjectDistance, go.GetComponent<WaterBase>().waterQuality });

@@ -10,18 +10,18 @@ public class PickupTests
 	[Fact]
 	public void drivingThroughThePickupsHealsBeamsTheOthersAndArmsThePowerWeapon()
 	{
-		GroupB.race(0, 2);
+		Harness.dummyRace(0, 2);
 		GameObject car = Harness.car("Player0");
 		PlayerHealth health = car.GetComponent<PlayerHealth>();
 		PlayerHealth[] others = Harness.all<PlayerHealth>().Where(h => h != health).ToArray();
 		health.damage(50, "DUMMY AI", 13, true);
-		Kart.to(car, at("HealthPickup"));
+		Harness.moveTo(car, at("HealthPickup"));
 		Assert.InRange(health.getHealth(), 75f, 76f);
-		Kart.to(car, at("LaserPickup"));
+		Harness.moveTo(car, at("LaserPickup"));
 		Assert.Equal(2, Harness.all<LineRenderer>().Length);
 		Assert.All(others, h => Assert.InRange(h.getHealth(), 50f, 51f));
 		Assert.InRange(health.getHealth(), 75f, 76f);
-		Kart.to(car, at("PowerWeaponPickup"));
+		Harness.moveTo(car, at("PowerWeaponPickup"));
 		Assert.True(car.GetComponent<Player>().hasPowerWeapon());
 	}
 
@@ -34,9 +34,9 @@ public class PickupTests
 		Harness.race(0);
 		GameObject pickup = GameObject.Find(name);
 		GameObject car = Harness.car("Player0");
-		Kart.to(car, pickup.transform.position);
+		Harness.moveTo(car, pickup.transform.position);
 		Assert.False(pickup.activeSelf);
-		Kart.to(car, new Vector3(0, 0, -40));
+		Harness.moveTo(car, new Vector3(0, 0, -40));
 		Harness.run(12.2f);
 		Assert.False(pickup.activeSelf);
 		Harness.run(0.3f);
@@ -49,7 +49,7 @@ public class PickupTests
 		Harness.race(5, 1, 2);
 		PlayerHealth blue = Harness.car("Roboto AI").GetComponent<PlayerHealth>(), red = Harness.car("Killbot AI").GetComponent<PlayerHealth>();
 		float blueBefore = blue.getHealth(), redBefore = red.getHealth();
-		Kart.to(Harness.car("Player0"), at("LaserPickup"));
+		Harness.moveTo(Harness.car("Player0"), at("LaserPickup"));
 		Assert.InRange(blueBefore - blue.getHealth(), 49f, 50f);
 		Assert.True(red.getHealth() >= redBefore);
 		Assert.Single(Harness.all<LineRenderer>());

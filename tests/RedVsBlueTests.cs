@@ -21,11 +21,11 @@ public class RedVsBlueTests
 		assertTeam("Player0", 0);
 		assertTeam("Roboto AI", 1);
 		assertTeam("Killbot AI", 0);
-		Assert.Contains("Team Red</color><color=white> 0 Kills!", Kart.board(race));
-		Assert.Contains("Team Blue</color><color=white> 0 Kills!", Kart.board(race));
+		Assert.Contains("Team Red</color><color=white> 0 Kills!", Harness.scoreboard(race));
+		Assert.Contains("Team Blue</color><color=white> 0 Kills!", Harness.scoreboard(race));
 		Harness.car("Roboto AI").GetComponent<PlayerHealth>().damage(1000, "Player0", 8, false);
 		Harness.run(0.1f);
-		Assert.Contains("Team Red</color><color=white> 1 Kills!", Kart.board(race));
+		Assert.Contains("Team Red</color><color=white> 1 Kills!", Harness.scoreboard(race));
 	}
 
 	[Fact]

@@ -10,8 +10,8 @@ public class RinguTests
 	// A car takes the ring, drives off and waits out the cooldown.
 	static void take(string name)
 	{
-		Kart.to(Harness.car(name), ring());
-		Kart.to(Harness.car(name), new Vector3(0, 0, 30));
+		Harness.moveTo(Harness.car(name), ring());
+		Harness.moveTo(Harness.car(name), new Vector3(0, 0, 30));
 		Harness.run(1f);
 	}
 
@@ -22,12 +22,12 @@ public class RinguTests
 		PUNRaceManager race = Harness.race(4, 2);
 		Vector3 spot = ring();
 		Assert.Contains(Harness.all<RinguLocation>(), l => l.transform.position == spot);
-		Kart.to(Harness.car("Player0"), spot);
+		Harness.moveTo(Harness.car("Player0"), spot);
 		Harness.run(0.5f);
-		Assert.Contains("Player0</color> 1 Points!", Kart.board(race));
+		Assert.Contains("Player0</color> 1 Points!", Harness.scoreboard(race));
 		Assert.NotEqual(spot, ring());
 		Assert.Contains(Harness.all<RinguLocation>(), l => l.transform.position == ring());
-		Assert.Equal(1, Kart.clips(race, "redLead"));
+		Assert.Equal(1, Harness.clipsPlayed(race, "redLead"));
 	}
 
 	// The ring moves farther than a bot drives in its 1 s cooldown, so a lone bot keeps scoring to the limit.
@@ -39,7 +39,7 @@ public class RinguTests
 		{
 			Host.step(Match.FRAME);
 		}
-		Assert.Contains("Roboto AI</color> 10 Points!", Kart.board(race));
+		Assert.Contains("Roboto AI</color> 10 Points!", Harness.scoreboard(race));
 	}
 
 	[Fact]
@@ -47,15 +47,15 @@ public class RinguTests
 	{
 		PUNRaceManager race = Harness.race(4, 2);
 		GameObject other = Harness.car("Player1");
-		Kart.to(Harness.car("Player0"), ring());
+		Harness.moveTo(Harness.car("Player0"), ring());
 		Vector3 spot = ring();
-		Kart.to(other, spot);
-		Assert.Contains("Player1</color> 0 Points!", Kart.board(race));
+		Harness.moveTo(other, spot);
+		Assert.Contains("Player1</color> 0 Points!", Harness.scoreboard(race));
 		Assert.Equal(spot, ring());
 		Harness.run(1f);
-		Kart.to(other, new Vector3(0, 0, 30));
-		Kart.to(other, spot);
-		Assert.Contains("Player1</color> 1 Points!", Kart.board(race));
+		Harness.moveTo(other, new Vector3(0, 0, 30));
+		Harness.moveTo(other, spot);
+		Assert.Contains("Player1</color> 1 Points!", Harness.scoreboard(race));
 		Assert.NotEqual(spot, ring());
 	}
 
@@ -85,8 +85,8 @@ public class RinguTests
 		for (int i = 0; i < takers.Length; i++)
 		{
 			take(takers[i]);
-			Assert.Equal(1, Kart.clips(race, "redLead"));
-			Assert.Equal(blue[i], Kart.clips(race, "blueLead"));
+			Assert.Equal(1, Harness.clipsPlayed(race, "redLead"));
+			Assert.Equal(blue[i], Harness.clipsPlayed(race, "blueLead"));
 		}
 	}
 }

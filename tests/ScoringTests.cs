@@ -7,9 +7,9 @@ public class ScoringTests
 	[Fact]
 	public void aBotsKillOfThePlayerReachesTheScoreboardAndTheKillMessages()
 	{
-		ScoreManager score = GroupB.race(0, 1).GetComponent<ScoreManager>();
+		ScoreManager score = Harness.dummyRace(0, 1).GetComponent<ScoreManager>();
 		Assert.Equal(2, score.getNomPlayers());
-		GroupB.kill(GroupB.health("Player0"), "DUMMY AI", 13, true);
+		Harness.kill(Harness.health("Player0"), "DUMMY AI", 13, true);
 		Assert.Equal("<color=white>Player0</color> 0 Kills!\n<color=white>DUMMY AI</color> 1 Kills!\n", score.playerScoreText.text);
 		Assert.Contains("<color=purple>DUMMY AI</color> killed <color=red>Player0</color>!", Host.scoreFlashes);
 		Assert.Equal(1, score.getNomLives());
@@ -18,7 +18,7 @@ public class ScoringTests
 	[Fact]
 	public void onlyAStrictlyHighestKillsPointsOrLivesLeads()
 	{
-		ScoreManager score = GroupB.race(0, 1).GetComponent<ScoreManager>();
+		ScoreManager score = Harness.dummyRace(0, 1).GetComponent<ScoreManager>();
 		Assert.False(score.hasHighestKills(8) || score.hasHighestKills(13));
 		Assert.False(score.hasHighestPoints(8) || score.hasHighestPoints(13));
 		Assert.False(score.hasHighestLives(8) || score.hasHighestLives(13));
@@ -33,7 +33,7 @@ public class ScoringTests
 	[Fact]
 	public void onlyTheMasterCountsKillsDeathsAndPoints()
 	{
-		ScoreManager score = GroupB.race(0, 1).GetComponent<ScoreManager>();
+		ScoreManager score = Harness.dummyRace(0, 1).GetComponent<ScoreManager>();
 		PhotonNetwork.offlineMode = false;
 		Host.connect();
 		Host.setMasterClient(Host.addRemotePlayer("Master"));
@@ -57,7 +57,7 @@ public class ScoringTests
 	[InlineData(7, "<color=white>1</color>  Waves Remaininig!||")]
 	public void theScoreboardShowsWhatTheModeCounts(int mode, string board)
 	{
-		ScoreManager score = GroupB.race(mode, 1).GetComponent<ScoreManager>();
+		ScoreManager score = Harness.dummyRace(mode, 1).GetComponent<ScoreManager>();
 		Assert.Equal(board.Replace('|', '\n'), score.playerScoreText.text);
 		Assert.Equal(score.playerScoreText.text, score.resultScoreText.text);
 	}
@@ -65,7 +65,7 @@ public class ScoringTests
 	[Fact]
 	public void aPlayerWhoLeavesIsDroppedByTheLayerInTheirProperties()
 	{
-		ScoreManager score = GroupB.race(0, 0).GetComponent<ScoreManager>();
+		ScoreManager score = Harness.dummyRace(0, 0).GetComponent<ScoreManager>();
 		PhotonPlayer remote = Host.addRemotePlayer("Remote");
 		score.updateInfoRPC(9, "Remote", 2, 1, 0);
 		remote.customProperties["layer"] = 9;
@@ -85,7 +85,7 @@ public class ScoringTests
 	[InlineData(false, 8, 13, false)]
 	public void inTheCampaignABotThatKillsAHumanTaunts(bool campaign, int victim, int killer, bool taunt)
 	{
-		ChatLogger chat = GroupB.race(0, 2, 0, campaign).GetComponent<ChatLogger>();
+		ChatLogger chat = Harness.dummyRace(0, 2, 0, campaign).GetComponent<ChatLogger>();
 		PlayerHealth[] cars = Harness.all<PlayerHealth>();
 		System.Array.Find(cars, c => c.gameObject.layer == victim).damage(1000f, "Killer", killer, killer > 8);
 		Harness.run(0.1f);

@@ -63,8 +63,12 @@ public class TargetingHudTests
 		Vector3 off = new Vector3(-100, -100, 0);
 		Equal(new[] { off, off }, new[] { images[0].transform.position, images[2].transform.position });
 		Equal(Color.green, images[1].color);
+		// Near the screen's centre the target image marks the pickup, at its place on the screen-sized canvas.
+		GameObject.Find("PowerWeaponPickup").transform.position = Camera.main.transform.TransformPoint(new Vector3(5, 3, 20));
+		Host.step(Match.FRAME);
+		Equal(new[] { 130.0, 78.0, -100.0 }, new[] { System.Math.Round(images[0].transform.position.x), System.Math.Round(images[0].transform.position.y), images[1].transform.position.x });
 		GameObject.Find("PowerWeaponPickup").transform.position = Camera.main.transform.TransformPoint(new Vector3(-30, 0, 10));
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		Equal(new[] { off, off }, new[] { images[0].transform.position, images[1].transform.position });
 		Equal(new object[] { 20f, Color.blue, 270f }, new object[] { images[2].transform.position.x, images[2].color, (float)System.Math.Round(images[2].transform.eulerAngles.z) });
 	}
@@ -74,13 +78,13 @@ public class TargetingHudTests
 	{
 		Harness.race(0, 1, 1);
 		GameObject car = Harness.car("Player0"), bot = Harness.car("Roboto AI");
-		// The needle turns -80 to 80 degrees over 0 to 50 mph; a frame of no time draws before physics runs.
-		foreach (float mph in new[] { 0f, 25f, 90f })
+		// The needle turns -80 to 80 degrees over 0 to 50 mph, reversing reads 0; a frame of no time draws before physics runs.
+		foreach (float mph in new[] { -25f, 0f, 25f, 90f })
 		{
 			car.GetComponent<Rigidbody>().velocity = car.transform.forward * (mph / 2.237f);
 			Host.setPing((int)mph);
 			Host.step(0f);
-			Equal(System.Math.Min(mph * 3.2f - 80f, 80f), drawn(car.GetComponent<HUD>().speedoNeedle).Single().rotation, 0);
+			Equal(System.Math.Clamp(mph * 3.2f - 80f, -80f, 80f), drawn(car.GetComponent<HUD>().speedoNeedle).Single().rotation, 0);
 			Contains(Host.guiCalls, c => c.text == "Ping: " + (int)mph);
 		}
 		bot.GetComponent<PlayerHealth>().damage(1000, "Player0", 8, false);
@@ -88,7 +92,7 @@ public class TargetingHudTests
 		NotSame(bot, Harness.car("Roboto AI"));
 		Contains(Harness.car("Roboto AI").GetComponent<ReticleState>(), Harness.find<Game>().GetPlayers());
 		new GameObject("GameOver", typeof(GameOver));
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		False(Camera.main.GetComponent<BleedBehavior>().enabled);
 		True(Camera.main.GetComponent<DepthOfField>().enabled);
 	}

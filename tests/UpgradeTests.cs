@@ -11,8 +11,8 @@ public class UpgradeTests
 	static CarStatUpgradeButton button(int stat, int car, out Scrollbar bar)
 	{
 		Transform panel = new GameObject("Upgrades").transform;
-		bar = GroupD.make("Bar", GroupD.make(((CarStatUpgradeButton.Stat)stat).ToString(), panel, null).transform, null, typeof(Scrollbar)).GetComponent<Scrollbar>();
-		return GroupD.make("Upgrade", GroupD.make("Buttons", panel, null).transform, g =>
+		bar = Harness.make("Bar", Harness.make(((CarStatUpgradeButton.Stat)stat).ToString(), panel, null).transform, null, typeof(Scrollbar)).GetComponent<Scrollbar>();
+		return Harness.make("Upgrade", Harness.make("Buttons", panel, null).transform, g =>
 		{
 			g.GetComponent<CarStatUpgradeButton>().stat = (CarStatUpgradeButton.Stat)stat;
 			g.GetComponent<CarStatUpgradeButton>().carIndex = car;
@@ -26,7 +26,7 @@ public class UpgradeTests
 		Harness.fresh();
 		Scrollbar bar;
 		CarStatUpgradeButton speed = button(SPEED, 1, out bar);
-		Host.step(GroupD.F);
+		Host.step(Match.FRAME);
 		Equal(0.25f, bar.size);
 		speed.onUpgrade();
 		Equal(new[] { 1, 0, 0 }, new[] { Misc.getUpgradeLevel(SPEED, 1), Misc.getUpgradeLevel(SPEED, 0), Misc.getUpgradeLevel(ARMOR, 1) });

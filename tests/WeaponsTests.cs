@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Thinksquirrel.CShake;
 
@@ -8,7 +9,7 @@ public class WeaponsTests
 	[Fact]
 	public void thePlayersRocketsDamageAndKillTheCarAheadWhichRespawns()
 	{
-		GroupB.race(0, 1);
+		Harness.dummyRace(0, 1);
 		GameObject player = Harness.car("Player0"), bot = Harness.car("DUMMY AI");
 		bot.transform.position = player.transform.position + player.transform.forward * 15f;
 		Host.setAxis("FirePlayer", 1f);
@@ -19,15 +20,15 @@ public class WeaponsTests
 		Assert.False(bot);
 		Assert.Contains("<color=red>Player0</color> killed <color=purple>DUMMY AI</color>!", Host.scoreFlashes);
 		Harness.run(3f);
-		Assert.Equal(100f, GroupB.health("DUMMY AI").getHealth());
+		Assert.Equal(100f, Harness.health("DUMMY AI").getHealth());
 	}
 
-	static int rockets() { return GroupB.count<Rocket>(); }
+	static int rockets() { return Harness.count<Rocket>(); }
 
 	[Fact]
 	public void aPowerWeaponAltFiresTwoRocketsAShotUntilItsAmmoIsOutThenWeaponZeroReturns()
 	{
-		GroupB.race(0, 0);
+		Harness.dummyRace(0, 0);
 		Player player = Harness.car("Player0").GetComponent<Player>();
 		Host.setAxis("AltFirePlayer", 1f);
 		Harness.run(0.1f);
@@ -38,10 +39,14 @@ public class WeaponsTests
 		Harness.run(0.05f);
 		Assert.Equal(2, rockets());
 		Assert.Equal(9, player.getWeaponAmmo());
+		Text ammo = Harness.find<GunUI>().GetComponent<Text>();
+		Assert.Equal("9", ammo.text);
 		Harness.run(2.5f);
 		Assert.Equal(20, rockets());
 		Assert.False(player.hasPowerWeapon());
 		Assert.False(player.launchers[1].activeSelf);
+		// Weapon 0 never runs out: no count.
+		Assert.Equal("", ammo.text);
 		Host.setAxis("AltFirePlayer", 0f);
 		Host.setAxis("FirePlayer", 1f);
 		Harness.run(0.05f);
@@ -51,7 +56,7 @@ public class WeaponsTests
 	[Fact]
 	public void aRocketHomesOnItsLockedTargetUntilCloseAndExpiresAfterItsTimeToLive()
 	{
-		GroupB.race(0, 1);
+		Harness.dummyRace(0, 1);
 		Transform target = Harness.car("DUMMY AI").transform;
 		target.position = new Vector3(60f, 0f, 0f);
 		Rocket homing = fire(Vector3.forward, target), free = fire(Vector3.up, null);
@@ -78,10 +83,10 @@ public class WeaponsTests
 	[Fact]
 	public void aNewCarShrugsOffHitsForTwoSecondsThenTakesThemAndShakesItsCamera()
 	{
-		GroupB.race(0, 0);
-		GroupB.health("Player0").killSelf();
+		Harness.dummyRace(0, 0);
+		Harness.health("Player0").killSelf();
 		Harness.run(3.1f);
-		PlayerHealth car = GroupB.health("Player0");
+		PlayerHealth car = Harness.health("Player0");
 		CameraShake shake = GameObject.Find("MainCamera").GetComponent<CameraShake>();
 		car.damage(30f, "DUMMY AI", 13, true);
 		Assert.Equal(100f, car.getHealth());
@@ -97,8 +102,8 @@ public class WeaponsTests
 	[Fact]
 	public void healthAndBoostRegenerateTwoASecondUpToTheirMaximum()
 	{
-		GroupB.race(0, 0);
-		PlayerHealth car = GroupB.health("Player0");
+		Harness.dummyRace(0, 0);
+		PlayerHealth car = Harness.health("Player0");
 		car.damage(50f, "DUMMY AI", 13, true);
 		car.useBoost();
 		Harness.run(5f);
@@ -114,13 +119,13 @@ public class WeaponsTests
 	[InlineData(true)]
 	public void aDeathExplodesCountsAKillUnlessSelfInflictedAndRespawnsTheCar(bool self)
 	{
-		ScoreManager score = GroupB.race(0, 1).GetComponent<ScoreManager>();
-		int effects = GroupB.count<CFX_AutoDestructShuriken>();
-		PlayerHealth car = GroupB.health("Player0");
+		ScoreManager score = Harness.dummyRace(0, 1).GetComponent<ScoreManager>();
+		int effects = Harness.count<CFX_AutoDestructShuriken>();
+		PlayerHealth car = Harness.health("Player0");
 		car.damage(1000f, self ? "Player0" : "DUMMY AI", self ? 8 : 13, !self);
 		Harness.run(0.1f);
 		Assert.False(car);
-		Assert.Equal(effects + 1, GroupB.count<CFX_AutoDestructShuriken>());
+		Assert.Equal(effects + 1, Harness.count<CFX_AutoDestructShuriken>());
 		Assert.Equal(self ? 0 : 1, score.getNomKills());
 		Assert.Equal(1, score.getNomLives());
 		Harness.run(3f);
@@ -130,7 +135,7 @@ public class WeaponsTests
 	[Fact]
 	public void aCarDyingWithTheFlagLeavesANewFreeFlagAtOnce()
 	{
-		GroupB.race(2, 0);
+		Harness.dummyRace(2, 0);
 		Flag flag = Harness.find<Flag>();
 		GameObject car = Harness.car("Player0");
 		car.transform.position = flag.transform.position - new Vector3(0f, 6f, 0f);
@@ -145,8 +150,8 @@ public class WeaponsTests
 	[Fact]
 	public void aMineHitsTheCarThatEntersAndSetsOffTheMineBesideIt()
 	{
-		ScoreManager score = GroupB.race(0, 0).GetComponent<ScoreManager>();
-		PlayerHealth car = GroupB.health("Player0");
+		ScoreManager score = Harness.dummyRace(0, 0).GetComponent<ScoreManager>();
+		PlayerHealth car = Harness.health("Player0");
 		car.transform.position = GameObject.Find("Mine0").transform.position;
 		Harness.run(0.1f);
 		Assert.False(GameObject.Find("Mine0"));
@@ -166,7 +171,7 @@ public class WeaponsTests
 	[Fact]
 	public void turretsShootTheNearestTargetOffTheirLayerAndTrucksShootPlayer0()
 	{
-		GroupB.race(7, 0);
+		Harness.dummyRace(7, 0);
 		Turret turret = Harness.find<Turret>();
 		Vector3 at = turret.transform.position;
 		Harness.find<TruckWanderer>().transform.position = at + new Vector3(5f, 0f, 0f);

@@ -49,6 +49,9 @@ namespace UnityEngine
 
 		public Bounds(Vector3 min, Vector3 max) { this.min = min; this.max = max; }
 
+		public Vector3 center { get { return (min + max) * 0.5f; } }
+		public Vector3 extents { get { return (max - min) * 0.5f; } }
+
 		public bool Contains(Vector3 p)
 		{
 			return p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;

@@ -72,5 +72,14 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
+
+		// A root canvas takes the screen's size.
+		void Awake()
+		{
+			if (transform.parent == null)
+			{
+				((RectTransform)transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+			}
+		}
 	}
 }
