@@ -58,14 +58,16 @@ public class Indicator2 : MonoBehaviour
         // (0.5,0.5) gives (0,0) and (1,1) gives (550,250).
         Vector2 position = new Vector2(screenpos.x * CanvasRect.sizeDelta.x - CanvasRect.sizeDelta.x * 0.5f, (screenpos.y * CanvasRect.sizeDelta.y) - CanvasRect.sizeDelta.y * 0.5f);
 
+        Vector3 pixelpos = new Vector3(screenpos.x * m_Camera.pixelWidth, screenpos.y * m_Camera.pixelHeight, screenpos.z);
+
         // z > 0 means the object is in front of the camera. Anything behind it goes to the
         // offscreen branch.
-        if (screenpos.z > 0f && screenpos.x < m_Camera.pixelWidth &&
-           screenpos.x > 0 && screenpos.y < m_Camera.pixelHeight && screenpos.y > 0)//if the position is on screen then it's not offscreen.
+        if (screenpos.z > 0f && screenpos.x < 1 &&
+           screenpos.x > 0 && screenpos.y < 1 && screenpos.y > 0)//if the position is on screen then it's not offscreen.
         {
             //hide the offscreen sprite
             offSprite.rectTransform.position = offScreen;
-            if (centerRect.Contains(m_Camera.ViewportToScreenPoint(screenpos)))//if the position is in the center of the screen
+            if (centerRect.Contains(pixelpos))//if the position is in the center of the screen
             {
                 // Show the target sprite
                 targetSprite.rectTransform.position = new Vector3(position.x, position.y, 0);
@@ -85,7 +87,7 @@ public class Indicator2 : MonoBehaviour
         {
             //show the offscreen sprite, and place it accordingly
             if (displayOffscreen)
-                PlaceOffscreen(screenpos);
+                PlaceOffscreen(pixelpos);
             //Hide the OnScreen sprite
             onSprite.rectTransform.position = offScreen;
             // Hide the Target Sprite

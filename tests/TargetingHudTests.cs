@@ -71,6 +71,21 @@ public class TargetingHudTests
 		Host.step(Match.FRAME);
 		Equal(new[] { off, off }, new[] { images[0].transform.position, images[1].transform.position });
 		Equal(new object[] { 20f, Color.blue, 270f }, new object[] { images[2].transform.position.x, images[2].color, (float)System.Math.Round(images[2].transform.eulerAngles.z) });
+		// Off the right edge the off-screen image stands 20 pixels inside it, at the pickup's height.
+		GameObject.Find("PowerWeaponPickup").transform.position = Camera.main.transform.TransformPoint(new Vector3(30, 0, 10));
+		Host.step(Match.FRAME);
+		Equal(new[] { off, off }, new[] { images[0].transform.position, images[1].transform.position });
+		Equal(new object[] { 780f, 300f, Color.green, 90f }, new object[] { images[2].transform.position.x, images[2].transform.position.y, images[2].color, (float)System.Math.Round(images[2].transform.eulerAngles.z) });
+	}
+
+	[Fact]
+	public void inSplitScreenThePickupAtTheViewsCentreGetsTheTargetImage()
+	{
+		Harness.race(6, 2);
+		GameObject.Find("PowerWeaponPickup").transform.position = Camera.main.transform.TransformPoint(new Vector3(0, 0, 20));
+		Host.step(Match.FRAME);
+		Image[] images = GameObject.Find("Canvas").GetComponentsInChildren<Image>().Where(i => i.name == "Indicator(Clone)").ToArray();
+		Equal(new object[] { 300f, Vector3.zero, new Vector3(-100, -100, 0) }, new object[] { Camera.main.pixelRect.y, images[0].transform.position, images[1].transform.position });
 	}
 
 	[Fact]
