@@ -99,7 +99,7 @@ public class AISpawn : MonoBehaviour
 		// No car is created when the race manager is missing or the game is over.
 		if(raceManager && !raceManager.isGameOver())
 		{
-			int index = UnityEngine.Random.Range (0, m_spawnLocaitons.Length - 1);
+			int index = UnityEngine.Random.Range (0, m_spawnLocaitons.Length);
 			// A zero delay marks the first spawn, which uses the bot's own slot so each bot starts
 			// at its own location.
 			if (repsawnTime == 0) 

@@ -25,7 +25,7 @@ public class CameraTransparentEffect : MonoBehaviour {
 	
 	/// <summary>
 	/// Only the object hit within Distance fades to alpha 0.5; the previous hit is restored first,
-	/// so at most one stays faded.
+	/// or when nothing is hit, so at most one stays faded.
 	/// </summary>
 	void XRay(){
 		Vector3 forward = m_Transform.TransformDirection(Vector3.forward);
@@ -45,6 +45,13 @@ public class CameraTransparentEffect : MonoBehaviour {
 				mat.SetColor("_Color",col);
 			}
 			oldHit = hit;
+		} else if(oldHit.transform){
+			foreach(Material mat in oldHit.transform.gameObject.GetComponent<Renderer>().materials){
+				Color col = mat.color;
+				col.a =1;
+				mat.SetColor("_Color",col);
+			}
+			oldHit = new RaycastHit();
 		}
 	}
 	

@@ -167,8 +167,8 @@ public class CarSpawn : MonoBehaviour {
 			int spawnLocation = 0;
 			if(m_spawnLocaitons != null && m_spawnLocaitons.Length >0)
 			{
-				// Int Random.Range excludes the upper bound: with 4 points this yields 0, 1 or 2.
-				spawnLocation =  UnityEngine.Random.Range(0, (m_spawnLocaitons.Length-1));
+				// Int Random.Range excludes the upper bound: with 4 points this yields 0 to 3.
+				spawnLocation =  UnityEngine.Random.Range(0, m_spawnLocaitons.Length);
 			}
 			
 			// A zero time marks the first spawn, which uses the count of karts already present, so

@@ -87,6 +87,13 @@ public class CarTeamAssigner : PunBehaviour
             m_teamIndex ^= 1;
         }
         setCarColor(go, m_dic[str]);
+        photonView.RPC("setTeamRPC", PhotonTargets.Others, new object[] { str, m_dic[str] });
+    }
+
+    [PunRPC]
+    public void setTeamRPC(string str, int team)
+    {
+        setCarColor(GameObject.Find(str), team);
     }
 
     public void setCarColor(string str, GameObject go, int carIndex)
@@ -96,7 +103,7 @@ public class CarTeamAssigner : PunBehaviour
             if (m_raceManager.mode == PUNRaceManager.GameMode.RedVSBlue)
             {
                 // Team choice is made only on the master client, so the alternation has one shared
-                // order.
+                // order; the master hands each team on to the other clients.
                 photonView.RPC("masterAssignTeamRPC", PhotonTargets.MasterClient, new object[] { str, carIndex});
             }
             else

@@ -475,7 +475,7 @@ public class ExampleAIController : MonoBehaviour {
                 || (randos[i].getFlag() != null && this.gameObject.layer != randos[i].transform.gameObject.layer))
             {
                 target = randos[i].transform;
-                minDistance = dist;
+                minDistance = randos[i].getFlag() != null ? 0f : dist;
             }
         }
 

@@ -134,8 +134,8 @@ public class ExamplePlayerController : MonoBehaviour
     void Update()
     {
 
-        // Input is skipped while the chat field has focus, so typing does not drive or fire. A
-        // missing chat object leaves input always on.
+        // Input is skipped while the chat field has focus, so typing does not drive or fire, and
+        // held thrust and steering are dropped. A missing chat object leaves input always on.
         if (mainInputField && !mainInputField.GetComponent<InputField>().isFocused || mainInputField == null)
         {
             if (controllable)
@@ -250,6 +250,11 @@ public class ExamplePlayerController : MonoBehaviour
                     }
                 }
             }
+        }
+        else
+        {
+            thrust = 0f;
+            steering = 0f;
         }
 
 

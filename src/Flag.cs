@@ -51,7 +51,7 @@ public class Flag : MonoBehaviour
                 // the world origin.
                 pos = flagLocation[index].transform.position + new Vector3(0, 6f, 0);
             }
-            m_view.RPC("setFlagOnPoleRPC", PhotonNetwork.masterClient, new object[] { pos });
+            m_view.RPC("setFlagOnPoleRPC", PhotonTargets.All, new object[] { pos });
         }
     }
 
@@ -60,6 +60,12 @@ public class Flag : MonoBehaviour
     {
         transform.parent = null;
         m_attachedPlayer = null;
+        m_attached = false;
+        Collider collider = gameObject.GetComponent<Collider>();
+        if (collider)
+        {
+            collider.enabled = true;
+        }
         transform.position = pos;
         // Restores the scale saved at Start, because carrying the flag sets the scale to 1.
         transform.localScale = m_initalScale;

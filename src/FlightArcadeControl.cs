@@ -130,11 +130,11 @@ public class FlightArcadeControl : MonoBehaviour
 
         // Pitch is applied only while the nose is still inside LimitPitch on the side it is moving
         // toward.
-        if ((RotaionXValue > -LimitPitch) && (pitch < 0f)) {
+        if ((RotaionXValue > -LimitPitch) && (pitch * sensElev < 0f)) {
             my_Transform.Rotate(Vector3.right * Time.fixedDeltaTime * (pitch * sensElev));
         }
 
-        if ((RotaionXValue < LimitPitch) && (pitch > 0f)) {
+        if ((RotaionXValue < LimitPitch) && (pitch * sensElev > 0f)) {
             my_Transform.Rotate(Vector3.right * Time.fixedDeltaTime * (pitch * sensElev));
         }
 

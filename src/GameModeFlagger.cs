@@ -47,6 +47,10 @@ public class GameModeFlagger : BaseGameMode
                     m_noFlagTime = 0f;
                 }
             }
+            else
+            {
+                m_noFlagTime = 0f;
+            }
         }
     }
 

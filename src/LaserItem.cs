@@ -43,5 +43,6 @@ public class LaserItem : PickupItemBase
         lr.SetPosition(0, p1);
         lr.SetPosition(1, p2);
         Destroy(myLine, laserTTL);
+        Destroy(lr.material, laserTTL);
     }
 }

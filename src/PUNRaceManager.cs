@@ -282,9 +282,6 @@ public class PUNRaceManager : Photon.PunBehaviour {
 			int remaining = 1 + (int)(this.startTimestamp - PhotonNetwork.time);
 			if (remaining >= 0) {
 				string remainingText = string.Empty + (1 + (int)(this.startTimestamp - PhotonNetwork.time));
-				this.playCountDown(this.sixtySecondsToGoAC, remaining, 60);
-				this.playCountDown(this.thirtySecondsToGoAC, remaining, 30);
-				this.playCountDown(this.tenSecondsToGoAC, remaining, 10);
 				if (PhotonNetwork.isMasterClient) {
 					base.photonView.RPC("setTimeTextRPC", PhotonTargets.All, new object[] {
 						remainingText,
@@ -310,6 +307,10 @@ public class PUNRaceManager : Photon.PunBehaviour {
 		if (this.timeText != null) {
 			this.timeText.text = str;
 		}
+		int remaining = 1 + (int)(startTime - PhotonNetwork.time);
+		this.playCountDown(this.sixtySecondsToGoAC, remaining, 60);
+		this.playCountDown(this.thirtySecondsToGoAC, remaining, 30);
+		this.playCountDown(this.tenSecondsToGoAC, remaining, 10);
 	}
 	[PunRPC]
 	public void StartTimeAttack(double startTimestamp) {
@@ -540,7 +541,9 @@ public class PUNRaceManager : Photon.PunBehaviour {
 		if (!this.m_initalized) {
 			this.updateInfo();
 		}
-		this.StartRace();
+		if (this.m_startedRace) {
+			this.StartRace();
+		}
 	}
 	public void StartRace() {
 		if (PhotonNetwork.isMasterClient) {
@@ -549,6 +552,9 @@ public class PUNRaceManager : Photon.PunBehaviour {
 	}
 	[PunRPC]
 	public void startRaceRPC() {
+		if (this.m_startedRace) {
+			return;
+		}
 		this.state = RaceState.RACING;
 		if (this.m_audio != null) {
 			this.m_audio.PlayOneShot(this.goAC);

@@ -116,7 +116,7 @@ public class PlayerHealth : Photon.MonoBehaviour {
                 if (PUNRaceManager.SINGLE_PLAYER_CAMPAIGN) {
                     bool killedByPlayer = killedByBot && !isBot;
                     if (killedByBot && p && !isBot) {
-                        race.addBotMessage(p.gameObject.name, tauntMessages[UnityEngine.Random.Range(0, tauntMessages.Length-1)]);
+                        race.addBotMessage(p.gameObject.name, tauntMessages[UnityEngine.Random.Range(0, tauntMessages.Length)]);
                         race.killedByABot();
                     }
                     else if (!killedByPlayer) {
@@ -205,7 +205,7 @@ public class PlayerHealth : Photon.MonoBehaviour {
     public void createExplosionRPC(Vector3 pos) {
         GameObject obj = (GameObject)Resources.Load(explosionString + PlayerPrefs.GetInt("EXPLOSION", 1));
         if (obj) {
-            Instantiate(obj, transform.position, Quaternion.identity);
+            Instantiate(obj, pos, Quaternion.identity);
         }
     }
 

@@ -65,6 +65,8 @@ public class ReticleSystem : MonoBehaviour {
 		
 		foreach(ReticleState reticeState in Enemies)
 		{
+			if(reticeState==null)
+				continue;
 
 
 
@@ -98,13 +100,13 @@ public class ReticleSystem : MonoBehaviour {
 				if(reticeState.gameObject.layer == LayerMask.NameToLayer("PLayer1")){
 					GUI.DrawTexture (RockingRect, Triangles[0], ScaleMode.ScaleToFit, true, 0);
 				}
-				if(reticeState.gameObject.layer == LayerMask.NameToLayer("PLayer2")){
+				else if(reticeState.gameObject.layer == LayerMask.NameToLayer("PLayer2")){
 					GUI.DrawTexture (RockingRect, Triangles[1], ScaleMode.ScaleToFit, true, 0);
 				}	
-				if(reticeState.gameObject.layer == LayerMask.NameToLayer("PLayer3")){
+				else if(reticeState.gameObject.layer == LayerMask.NameToLayer("PLayer3")){
 					GUI.DrawTexture (RockingRect, Triangles[2], ScaleMode.ScaleToFit, true, 0);
 				}
-				if(reticeState.gameObject.layer == LayerMask.NameToLayer("PLayer4")){
+				else if(reticeState.gameObject.layer == LayerMask.NameToLayer("PLayer4")){
 					GUI.DrawTexture (RockingRect, Triangles[3], ScaleMode.ScaleToFit, true, 0);
 				} else
 					GUI.DrawTexture(RockingRect, Triangles[4],ScaleMode.ScaleToFit, true, 0);

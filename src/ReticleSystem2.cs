@@ -146,8 +146,8 @@ public class ReticleSystem2 : MonoBehaviour {
 		if (target) {
 			m_Target = target.transform;
 			TargetReticleState = m_Target.GetComponent<ReticleState> ();
+			Debug.Log("setTargetRPC:" + m_Target.name);
 		}
-		Debug.Log("setTargetRPC:" + m_Target.name);
 	}
 
 
@@ -180,7 +180,7 @@ public class ReticleSystem2 : MonoBehaviour {
 		foreach(ReticleState reticeState in Enemies)
 		{
 			if(reticeState==null)
-				return;
+				continue;
 			
 			Vector3 worldPos = reticeState.transform.position;
 			tempScreenPosition =  MainCamera.WorldToScreenPoint(worldPos);

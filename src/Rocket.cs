@@ -85,6 +85,7 @@ public class Rocket : MonoBehaviour {
         if (m_destroy) {
                 Instantiate(Resources.Load(Effect), this.transform.position, Quaternion.identity);
             Destroy(gameObject);
+            enabled = false;
         }
         if (m_ttl < 0.0f) {
             m_destroy = true;

@@ -25,6 +25,7 @@ public class Ringu : UnityEngine.MonoBehaviour {
 				audioManager.checkLead(col.gameObject.layer);
 			}
 			this.m_ringTime = 1f;
+			base.gameObject.GetComponent<UnityEngine.Collider>().enabled = false;
 			if (this.m_audio != null) {
 				this.m_audio.Play();
 			}

@@ -72,6 +72,8 @@ public static class Host
 	public static List<string> scoreFlashes { get { return ScoreFlash.s_messages; } }
 	public static List<KeyValuePair<string, Dictionary<string, object>>> analyticsEvents { get { return Analytics.s_events; } }
 	public static List<string> openedURLs { get { return Application.s_openedURLs; } }
+	// The RPCs this client sent online to other clients, as "method(arg, ...)".
+	public static List<string> sentRPCs { get { return PhotonNetwork.s_sent; } }
 
 	// Input: axes stay until changed, a press is down during the next frame.
 	public static void setAxis(string name, float value) { Input.s_axes[name] = value; }

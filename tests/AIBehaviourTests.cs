@@ -57,21 +57,25 @@ public class AIBehaviourTests
 		Assert.Equal(stoppingDistance, bot.GetComponent<NavMeshAgent>().stoppingDistance);
 	}
 
+	// A bot with no boost effect gets its speed back all the same.
 	[Theory]
-	[InlineData(1, false)]
-	[InlineData(2, true)]
-	public void aBotBoostsTowardAFarTargetOnlyAboveDifficultyOne(int difficulty, bool boosts)
+	[InlineData(1, false, true)]
+	[InlineData(2, true, true)]
+	[InlineData(2, true, false)]
+	public void aBotBoostsTowardAFarTargetOnlyAboveDifficultyOne(int difficulty, bool boosts, bool effect)
 	{
 		Harness.fresh();
 		start(1, difficulty, 2.9f);
+		GameObject flame = bot.boostEffect;
+		bot.boostEffect = effect ? flame : null;
 		bot.GetComponent<PlayerHealth>().m_boost = 100f;
 		Harness.run(0.2f);
 		float speed = 15f + 5 * difficulty;
 		NavMeshAgent agent = bot.GetComponent<NavMeshAgent>();
-		Assert.Equal(boosts, bot.boostEffect.activeSelf);
+		Assert.Equal(boosts && effect, flame.activeSelf);
 		Assert.Equal(boosts ? 2 * speed : speed, agent.speed);
 		Harness.run(2f);
-		Assert.False(bot.boostEffect.activeSelf);
+		Assert.False(flame.activeSelf);
 		Assert.Equal(speed, agent.speed);
 	}
 

@@ -149,6 +149,13 @@ public class DrivingTests
 		Host.holdPadButton(0, "StopCar", true);
 		Host.step(Match.FRAME);
 		Assert.Equal(0f, controller.thrust);
+		// Focusing the chat while driving and steering lets go of both.
+		Host.holdPadButton(0, "StopCar", false);
+		Host.setAxis("HorizontalPlayer", 1f);
+		Host.step(Match.FRAME);
+		Host.pressKey("Return");
+		Host.step(Match.FRAME);
+		Assert.Equal(new[] { 0f, 0f }, new[] { car.GetComponent<KartController>().Thrust, car.GetComponent<KartController>().Steering });
 	}
 
 	[Fact]

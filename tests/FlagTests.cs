@@ -23,6 +23,11 @@ public class FlagTests
 		Harness.run(3.5f);
 		Assert.Contains("Player1</color> 3 Points!", Harness.scoreboard(race));
 		Assert.Contains("Player0</color> 0 Points!", Harness.scoreboard(race));
+		// Set free, it goes back to a location and the next car to touch it takes it.
+		flag.setFree();
+		Assert.True(onALocation(flag) && !flag.isAtattchedToplayer());
+		Harness.moveTo(Harness.car("Player0"), flag.transform.position);
+		Assert.Same(Harness.car("Player0").transform, flag.transform.parent);
 	}
 
 	[Fact]

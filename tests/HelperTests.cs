@@ -75,7 +75,7 @@ public class HelperTests
 		All(systems, p => False(p.enableEmission));
 		MeshRenderer wall = new GameObject("Wall", typeof(BoxCollider), typeof(MeshRenderer)).GetComponent<MeshRenderer>();
 		wall.transform.position = new Vector3(0, 0, 10);
-		new GameObject("Eye", typeof(CameraTransparentEffect));
+		GameObject eye = new GameObject("Eye", typeof(CameraTransparentEffect));
 		MeshRenderer river = new GameObject("River", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
 		river.material.color = new Color(1, 0, 0, 0.2f);
 		river.gameObject.AddComponent<ResetAlphaColor>();
@@ -87,6 +87,10 @@ public class HelperTests
 		Equal(0.5f, wall.material.color.a);
 		Harness.run(0.7f);
 		True(gone(boom));
+		// Turned away, the eye sees the wall whole again.
+		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
+		Harness.run(0.1f);
+		Equal(1f, wall.material.color.a);
 	}
 
 	[Fact]
@@ -115,6 +119,19 @@ public class HelperTests
 		NotEqual(0f, plane.transform.eulerAngles.y, 0);
 		plane.Fly();
 		Equal(100f, plane.throttle);
+	}
+
+	// The stick held forward or back pitches the plane to LimitPitch (60) and no further.
+	[Theory]
+	[InlineData(1f, 60f)]
+	[InlineData(-1f, 300f)]
+	public void aHeldStickPitchesThePlaneOnlyToItsLimit(float stick, float pitch)
+	{
+		Harness.fresh();
+		FlightArcadeControl plane = Harness.add<FlightArcadeControl>("Plane", p => p.KeyboarControl = true, typeof(Rigidbody));
+		Host.setAxis("Vertical", stick);
+		Harness.run(5f);
+		InRange(plane.transform.eulerAngles.x, pitch - 1f, pitch + 1f);
 	}
 
 	[Fact]

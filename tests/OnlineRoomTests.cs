@@ -6,10 +6,10 @@ using static Xunit.Assert;
 public class OnlineRoomTests
 {
 	// Joins a room where `others` hold car slots 0, 1, ...
-	static void join(bool privateRoom, params string[] others)
+	static void join(int mode, bool privateRoom, params string[] others)
 	{
 		Harness.fresh();
-		Match.setup(0, 1, 1, 2, 0, false);
+		Match.setup(mode, 1, 1, 2, 0, false);
 		PhotonNetwork.offlineMode = false;
 		Host.connect();
 		PhotonNetwork.JoinRoom("room");
@@ -29,7 +29,7 @@ public class OnlineRoomTests
 	[InlineData(false)]
 	public void aJoiningPlayerGetsAFreeSlotAndTheRoomShowsItsSceneUnlessPrivate(bool privateRoom)
 	{
-		join(privateRoom, "Bob");
+		join(0, privateRoom, "Bob");
 		Match.start(1, 0);
 		Harness.run(4.5f);
 		Equal(new object[] { 1, 9, 1, !privateRoom }, new object[] { PhotonNetwork.player.customProperties["carIndex"], Harness.car("Player").layer,
@@ -42,7 +42,7 @@ public class OnlineRoomTests
 	[Fact]
 	public void slotsGoLowestFreeThen5AreKeptFreedOnLeaveAndJoinsResendNames()
 	{
-		join(false, "A");
+		join(0, false, "A");
 		Match.start(1, 0);
 		Harness.run(4.5f);
 		GameObject car = Harness.car("Player");
@@ -66,7 +66,7 @@ public class OnlineRoomTests
 	[Fact]
 	public void aNewMasterSpawnsTheBotsAndStartsTheRace()
 	{
-		join(false, "Master");
+		join(0, false, "Master");
 		Host.setMasterClient(other("Master"));
 		PhotonNetwork.player.customProperties["carIndex"] = 1;
 		PUNRaceManager race = Match.start(1, 0);
@@ -75,6 +75,36 @@ public class OnlineRoomTests
 		Host.removeRemotePlayer(other("Master"));
 		Harness.run(1f);
 		NotNull(Harness.car("Roboto AI"));
+		False(race.hasStartedRace());
+		Harness.run(3.5f);
 		True(race.hasStartedRace());
+	}
+
+	// The master hands the flag's spot and each car's red or blue team on to the other clients.
+	[Theory]
+	[InlineData(2, "setFlagOnPoleRPC(")]
+	[InlineData(5, "setTeamRPC(Player, ")]
+	public void theMasterHandsTheFlagsSpotAndTheTeamsOnToTheOthers(int mode, string rpc)
+	{
+		join(mode, false, "Bob");
+		Match.start(1, 0);
+		Harness.run(4.5f);
+		Contains(Host.sentRPCs, s => s.StartsWith(rpc));
+	}
+
+	[Fact]
+	public void aRingTakenOnAClientTakesNoMorePointsUntilTheMasterMovesIt()
+	{
+		join(4, false, "Master");
+		Host.setMasterClient(other("Master"));
+		PhotonNetwork.player.customProperties["carIndex"] = 1;
+		// The master's answer to getGameMode.
+		Match.start(1, 0).setInfoRPC(0, 4, 1, false);
+		Harness.run(1f);
+		GameObject ring = Host.spawnAs(other("Master"), "Ringu", new Vector3(0, 1, 20), Quaternion.identity);
+		Harness.run(0.1f);
+		Harness.moveTo(Harness.car("Player"), ring.transform.position);
+		Contains("moveRinguPosition()", Host.sentRPCs);
+		False(ring.GetComponent<Collider>().enabled);
 	}
 }

@@ -38,6 +38,20 @@ public class TargetingHudTests
 		True(target.GetComponent<PlayerHealth>().getHealth() < 100f);
 	}
 
+	// A car destroyed since the enemies were gathered is passed over; the cars after it keep their reticles.
+	[Fact]
+	public void aDestroyedCarInTheListLeavesTheOthersTheirReticles()
+	{
+		Harness.race(6);
+		ReticleSystem2 reticles = Harness.car("Player0").GetComponent<ReticleSystem2>();
+		GameObject gone = dummy(0, 0, 40, 13);
+		dummy(2, 0, 15, 13);
+		Harness.run(0.1f);
+		Object.Destroy(gone);
+		Harness.run(0.1f);
+		Contains(Host.guiCalls, c => c.texture == reticles.NormalLocker || c.texture == reticles.PreLocker || c.texture == reticles.Locker);
+	}
+
 	[Fact]
 	public void carsAndThePickupGetMarkersOnScreenAndEdgeArrowsOffScreen()
 	{
@@ -50,8 +64,7 @@ public class TargetingHudTests
 		dummy(0, 30, 20, 13);
 		Harness.run(2.5f);
 		Texture[] marks = Harness.car("Player0").GetComponent<ReticleSystem>().Triangles;
-		Equal(new[] { 0, 1 }, new[] { drawn(marks[0]).Length, drawn(marks[1]).Length });
-		NotEmpty(drawn(marks[4]));
+		Equal(new[] { 0, 1, 5 }, new[] { drawn(marks[0]).Length, drawn(marks[1]).Length, drawn(marks[4]).Length });
 		DrawGui gui = Camera.main.GetComponent<DrawGui>();
 		Equal(2, drawn(gui.ArrowTexture).Length);
 		InRange(drawn(gui.ArrowTextures[2]).Single().rect.x, 0, 5);
