@@ -14,7 +14,7 @@ public class AIBehaviourTests
 		bot = Harness.car("Roboto AI").GetComponent<ExampleAIController>();
 	}
 
-	// Job 5: a deathmatch bot fetches the power weapon, then closes on the player, stops short and shoots.
+	// A deathmatch bot fetches the power weapon, then closes on the player, stops short and shoots.
 	[Fact]
 	public void aBotFetchesThePowerWeaponThenStopsShortOfThePlayerAndShoots()
 	{

@@ -6,7 +6,7 @@ public class AnalyticsTests
 {
 	static Dictionary<string, object> sent(int i) { return Host.analyticsEvents[i].Value; }
 
-	// Job 24: a button sends its named event with the value 1 alone.
+	// A button sends its named event with the value 1 alone.
 	[Fact]
 	public void aButtonSendsItsEventWithTheValueOne()
 	{

@@ -7,7 +7,7 @@ public class AudioTests
 {
 	static AudioSource announcer { get { return Harness.find<AudioManager>().GetComponent<AudioSource>(); } }
 
-	// Job 16: a first kill announces first blood and the music moves to its kill-streak part.
+	// A first kill announces first blood and the music moves to its kill-streak part.
 	[Fact]
 	public void aFirstKillAnnouncesFirstBloodAndRaisesTheMusic()
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 public class BotTests
 {
-	// Job 3: the bots setting spawns named bots on their own slots, tuned by aiDifficulty.
+	// The bots setting spawns named bots on their own slots, tuned by aiDifficulty.
 	[Fact]
 	public void threeBotsSpawnNamedOnTheirSlotsAtTheChosenDifficulty()
 	{

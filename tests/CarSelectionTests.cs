@@ -16,7 +16,7 @@ public class CarSelectionTests
 
 	static GameObject cam(int i) { return Harness.find<CarSelectionMenu>().PlayerCameras[i].gameObject; }
 
-	// Job 18: the car picked on the select screen is the model the player's race car carries.
+	// The car picked on the select screen is the model the player's race car carries.
 	[Fact]
 	public void theChosenCarIsThePlayersModelInTheRace()
 	{

@@ -10,7 +10,7 @@ public class ChatTests
 
 	static string[] range(int first, int last) { return Enumerable.Range(first, last - first + 1).Select(i => "m" + i).ToArray(); }
 
-	// Job 17: a typed line goes through the race manager into the chat log; the field clears.
+	// A typed line goes through the race manager into the chat log; the field clears.
 	[Fact]
 	public void aTypedLineShowsInTheChatLogUnderThePlayersName()
 	{

@@ -17,7 +17,7 @@ public class DrivingTests
 		controller = car.GetComponent<ExamplePlayerController>();
 	}
 
-	// Job 4: the keyboard drives player 0's kart, each player's pad drives its own.
+	// The keyboard drives player 0's kart, each player's pad drives its own.
 	[Fact]
 	public void keyboardAndPadsDriveTheirPlayersKarts()
 	{

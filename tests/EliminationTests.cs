@@ -3,7 +3,6 @@ using Xunit;
 
 public class EliminationTests
 {
-	// Job 12: elimination.
 	[Fact]
 	public void aBotOutOfItsThreeLivesIsEliminatedAndTheLastCarLeftEndsTheRace()
 	{

@@ -9,7 +9,7 @@ public class FlagTests
 		return Harness.all<FlagLocation>().Any(l => l.transform.position + new Vector3(0, 6, 0) == flag.transform.position);
 	}
 
-	// Job 9: flag mode - the master's flag waits 6 up on a FlagLocation; a touching car carries it, is announced, scores 1 a second.
+	// Flag mode - the master's flag waits 6 up on a FlagLocation; a touching car carries it, is announced, scores 1 a second.
 	[Fact]
 	public void aCarTouchingTheFlagCarriesItIsAnnouncedAndScoresAPointEachSecond()
 	{

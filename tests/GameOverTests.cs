@@ -3,7 +3,6 @@ using Xunit;
 
 public class GameOverTests
 {
-	// Job 15: game over.
 	[Fact]
 	public void theEndOfARaceClearsTheCarsPlaysGameOverMusicFadesAndLoadsTheNextArena()
 	{

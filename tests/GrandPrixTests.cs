@@ -25,7 +25,7 @@ public class GrandPrixTests
 		Harness.run(2.5f);
 	}
 
-	// Job 13: grand prix - the scenario's level, its waves counted down on the scoreboard, the statue's bar; cleared waves win.
+	// Grand prix - the scenario's level, its waves counted down on the scoreboard, the statue's bar; cleared waves win.
 	[Fact]
 	public void clearingEveryWaveOfTheScenariosLevelWinsTheCampaignRace()
 	{

@@ -8,7 +8,7 @@ public class HelperTests
 {
 	static bool gone(Object o) { return o == null; }
 
-	// Job 25: pooled shots are handed out while free and return when DisableAfterTime hides them.
+	// Pooled shots are handed out while free and return when DisableAfterTime hides them.
 	[Fact]
 	public void thePoolHandsOutFreeCopiesThatComeBackWhenTheyTimeOut()
 	{

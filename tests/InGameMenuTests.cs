@@ -11,7 +11,7 @@ public class InGameMenuTests
 		Host.step(Match.FRAME);
 	}
 
-	// Job 21: Escape toggles the quit menu and cursor, Return the chat focus; LockCursor hides it.
+	// Escape toggles the quit menu and cursor, Return the chat focus; LockCursor hides it.
 	[Fact]
 	public void escapeTogglesTheQuitMenuAndCursorReturnTheChatFocus()
 	{

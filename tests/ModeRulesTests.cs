@@ -2,7 +2,6 @@ using Xunit;
 
 public class ModeRulesTests
 {
-	// Job 8: mode rules.
 	[Fact]
 	public void glassCannonsGivesOneHPAndEndsAtTheTenthKill()
 	{

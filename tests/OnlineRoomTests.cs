@@ -23,7 +23,7 @@ public class OnlineRoomTests
 
 	static PhotonPlayer other(string name) { return PhotonNetwork.playerList.First(p => p.name == name); }
 
-	// Job 23: a joining player gets a free car slot and the bot settings; the room shows its scene.
+	// A joining player gets a free car slot and the bot settings; the room shows its scene.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]

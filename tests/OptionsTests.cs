@@ -17,7 +17,7 @@ public class OptionsTests
 		return db;
 	}
 
-	// Job 20: a saved volume returns on its slider and reaches the mixer in dB; changes are saved.
+	// A saved volume returns on its slider and reaches the mixer in dB; changes are saved.
 	[Fact]
 	public void aSavedVolumeIsRestoredSentToTheMixerAndChangesAreSaved()
 	{

@@ -6,7 +6,7 @@ public class PickupTests
 {
 	static Vector3 at(string pickup) { return GameObject.Find(pickup).transform.position; }
 
-	// Job 14: pickups - health heals by val, the laser beams and damages every other car, the power weapon arms the car.
+	// Pickups - health heals by val, the laser beams and damages every other car, the power weapon arms the car.
 	[Fact]
 	public void drivingThroughThePickupsHealsBeamsTheOthersAndArmsThePowerWeapon()
 	{

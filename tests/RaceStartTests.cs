@@ -1,7 +1,6 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1: offline match start.
 public class RaceStartTests
 {
 	[Fact]

@@ -13,7 +13,7 @@ public class RedVsBlueTests
 		Assert.Equal(team == 0 ? RED : BLUE, car.GetComponent<Player>().color);
 	}
 
-	// Job 11: red vs blue - cars join teams 0,1,0 in spawn order with the team colours; the scoreboard counts team kills.
+	// Red vs blue - cars join teams 0,1,0 in spawn order with the team colours; the scoreboard counts team kills.
 	[Fact]
 	public void carsAlternateBetweenRedAndBlueAndTheScoreboardCountsTeamKills()
 	{

@@ -15,7 +15,7 @@ public class RinguTests
 		Harness.run(1f);
 	}
 
-	// Job 10: ring mode - the ring sits on a RinguLocation; a touching car scores 1, the ring moves, the new lead is announced.
+	// Ring mode - the ring sits on a RinguLocation; a touching car scores 1, the ring moves, the new lead is announced.
 	[Fact]
 	public void aCarTouchingTheRingScoresAPointMovesTheRingAndIsAnnouncedAsLeader()
 	{

@@ -3,7 +3,6 @@ using Xunit;
 
 public class ScoringTests
 {
-	// Job 7: scoring.
 	[Fact]
 	public void aBotsKillOfThePlayerReachesTheScoreboardAndTheKillMessages()
 	{

@@ -17,7 +17,7 @@ public class SplitScreenTests
 		return race;
 	}
 
-	// Job 2: four local players each get a car, colour, layer, body model, camera, radar and panels.
+	// Four local players each get a car, colour, layer, body model, camera, radar and panels.
 	[Fact]
 	public void fourHumansEachGetTheirOwnCarCameraRadarAndPanels()
 	{

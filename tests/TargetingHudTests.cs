@@ -17,7 +17,7 @@ public class TargetingHudTests
 
 	static Host.GuiCall[] drawn(Texture texture) { return Host.guiCalls.Where(c => c.texture == texture).ToArray(); }
 
-	// Job 22: a car ahead and aside is prelocked then locked, and the player's next rocket homes on it and hits.
+	// A car ahead and aside is prelocked then locked, and the player's next rocket homes on it and hits.
 	[Fact]
 	public void aCarAheadIsLockedAndTheNextRocketHomesOnItAndHits()
 	{

@@ -19,7 +19,7 @@ public class UpgradeTests
 		}, typeof(CarStatUpgradeButton)).GetComponent<CarStatUpgradeButton>();
 	}
 
-	// Job 19: a press raises the car's stat level, up to the top, and fills a quarter more bar.
+	// A press raises the car's stat level, up to the top, and fills a quarter more bar.
 	[Fact]
 	public void pressingUpgradeRaisesTheLevelToTheTopAndFillsTheBar()
 	{

@@ -5,7 +5,6 @@ using Thinksquirrel.CShake;
 
 public class WeaponsTests
 {
-	// Job 6: weapons and damage.
 	[Fact]
 	public void thePlayersRocketsDamageAndKillTheCarAheadWhichRespawns()
 	{
