@@ -6,16 +6,16 @@ public class Ringu : UnityEngine.MonoBehaviour {
 	private void Start() {
 		this.m_locations = (RinguLocation[])UnityEngine.Object.FindObjectsOfType(typeof(RinguLocation));
 		this.m_listPicker = new InaneGames.ListPicker(this.m_locations.Length);
-		this.m_audio = (UnityEngine.AudioSource)base.gameObject.GetComponent<UnityEngine.AudioSource>();
+		this.m_audio = base.gameObject.GetComponent<UnityEngine.AudioSource>();
 		this.moveRinguPosition();
 	}
 	public void Update() {
 		this.m_ringTime -= UnityEngine.Time.deltaTime;
 	}
 	public void OnTriggerEnter(UnityEngine.Collider col) {
-		Player componentInParent = col.GetComponentInParent<Player>();
-		PhotonView componentInParent2 = col.GetComponentInParent<PhotonView>();
-		if (componentInParent && this.m_ringTime < 0f && componentInParent2 && componentInParent2.isMine) {
+		Player player = col.GetComponentInParent<Player>();
+		PhotonView view = col.GetComponentInParent<PhotonView>();
+		if (player && this.m_ringTime < 0f && view && view.isMine) {
 			ScoreManager scoreManager = (ScoreManager)UnityEngine.Object.FindObjectOfType(typeof(ScoreManager));
 			if (scoreManager != null) {
 				scoreManager.addPoints(col.gameObject.layer, 1);
