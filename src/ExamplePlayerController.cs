@@ -58,7 +58,7 @@ public class ExamplePlayerController : MonoBehaviour
 
     private Player m_player;
     private int m_playerIndex = 0;
-    private Rewired.Player m_replayer;
+    private Rewired.Player m_rewiredPlayer;
 
     float gamePadRotationScalar = 3f;
 
@@ -121,7 +121,7 @@ public class ExamplePlayerController : MonoBehaviour
         {
             numHumanPlayers  = (int)PhotonNetwork.player.customProperties["humanPlayers"];
         }
-        m_replayer = Rewired.ReInput.players.GetPlayer(playerIndex);
+        m_rewiredPlayer = Rewired.ReInput.players.GetPlayer(playerIndex);
         m_playerIndex = playerIndex;
     }
 
@@ -147,14 +147,14 @@ public class ExamplePlayerController : MonoBehaviour
                 }
                 // The pad is consulted only when the keyboard gave exactly zero, so the keyboard
                 // wins whenever both are used.
-                if (thrust == 0f && m_replayer != null)
+                if (thrust == 0f && m_rewiredPlayer != null)
                 {
                     float padThrust = 0f;
-                    float val = m_replayer.GetAxis("DriveCar");
+                    float val = m_rewiredPlayer.GetAxis("DriveCar");
 
                     // Pad thrust is scaled by 3 then clamped, so a stick at 0.4 already gives full
                     // thrust 1; below 0.1 it is treated as dead zone.
-                    padThrust = m_replayer.GetAxis("DriveCar") * (gamePadRotationScalar);
+                    padThrust = m_rewiredPlayer.GetAxis("DriveCar") * (gamePadRotationScalar);
                     if (Mathf.Abs(val) < 0.1f)
                     {
                         padThrust = 0f;
@@ -172,10 +172,10 @@ public class ExamplePlayerController : MonoBehaviour
                 {
                     steering = Input.GetAxis("HorizontalPlayer");
                 }
-                if (steering == 0f && m_replayer != null)
+                if (steering == 0f && m_rewiredPlayer != null)
                 {
                     float padHoriz = 0f;
-                    padHoriz = m_replayer.GetAxis("TurnCar");
+                    padHoriz = m_rewiredPlayer.GetAxis("TurnCar");
                     padHoriz = Mathf.Clamp(padHoriz, -1, 1);
                     steering = padHoriz;
                 }
@@ -186,9 +186,9 @@ public class ExamplePlayerController : MonoBehaviour
                 {
                     fireAltWeapon = (Input.GetAxis("AltFirePlayer") == 1.0f);
                 }
-                if (fireAltWeapon == false && m_replayer != null)
+                if (fireAltWeapon == false && m_rewiredPlayer != null)
                 {
-                    fireAltWeapon = m_replayer.GetButton("AltFire");
+                    fireAltWeapon = m_rewiredPlayer.GetButton("AltFire");
                 }
                 // No weapon fires while the player holds a flag (getFlag() non-null).
                 if (fireAltWeapon && m_player.getFlag() == null)
@@ -202,9 +202,9 @@ public class ExamplePlayerController : MonoBehaviour
                 {
                     fireWeapon = (Input.GetAxis("FirePlayer") == 1.0f);
                 }
-                if (fireWeapon == false && m_replayer != null)
+                if (fireWeapon == false && m_rewiredPlayer != null)
                 {
-                    fireWeapon = m_replayer.GetButton("FireGun");
+                    fireWeapon = m_rewiredPlayer.GetButton("FireGun");
                 }
                 if (fireWeapon && m_player.getFlag() == null)
                 {
@@ -222,9 +222,9 @@ public class ExamplePlayerController : MonoBehaviour
                     {
                         boost = Input.GetButtonDown("BoostPlayer");
                     }
-                    if (boost == false && m_replayer !=null)
+                    if (boost == false && m_rewiredPlayer !=null)
                     {
-                        boost = m_replayer.GetButtonDown("Boost");
+                        boost = m_rewiredPlayer.GetButtonDown("Boost");
                     }
                     // Boost needs a full meter (scalar 1 or more); GetButtonDown makes it fire
                     // once per press, not every frame held.
@@ -239,9 +239,9 @@ public class ExamplePlayerController : MonoBehaviour
                     {
                         jump = Input.GetButtonDown("JumpPlayer");
                     }
-                    if (jump == false && m_replayer != null)
+                    if (jump == false && m_rewiredPlayer != null)
                     {
-                        jump = m_replayer.GetButtonDown("Jump");
+                        jump = m_rewiredPlayer.GetButtonDown("Jump");
                     }
                     if (jump && m_kart.IsGrounded)
                     {
@@ -260,9 +260,9 @@ public class ExamplePlayerController : MonoBehaviour
 
         // StopCar is checked outside the chat and controllable gates, so it zeroes thrust even
         // while typing.
-        if (m_replayer != null)
+        if (m_rewiredPlayer != null)
         {
-            if (m_replayer.GetButton("StopCar"))
+            if (m_rewiredPlayer.GetButton("StopCar"))
             {
                 thrust = 0;
             }

@@ -13,10 +13,10 @@ public class GameModeRingu : BaseGameMode
     public void Awake()
     {
         // Created in Awake, so the ring exists even before init runs.
-        createFlag();
+        createRing();
     }
 
-    public void createFlag()
+    public void createRing()
     {
         if (PhotonNetwork.isMasterClient)
         {

@@ -17,9 +17,9 @@ public class InGameMenuController : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape) && QuitGameMenu) {
             // The toggle reads activeSelf, so the cursor state always matches the menu being
             // opened or closed.
-            bool activeInHierarchy = !QuitGameMenu.activeSelf;
-            ShowCursor(activeInHierarchy);
-            QuitGameMenu.SetActive(activeInHierarchy);
+            bool open = !QuitGameMenu.activeSelf;
+            ShowCursor(open);
+            QuitGameMenu.SetActive(open);
         }
 
         if (Input.GetKeyDown(KeyCode.Return)) {

@@ -82,10 +82,9 @@ public class LayerAssigner : PunBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this returns true when the slot is taken, either by a car on layer index +
-    /// 8 or by a published carIndex.
+    /// True when the slot is taken, either by a car on layer index + 8 or by a published carIndex.
     /// </summary>
-    public bool notUsedByPlayer(int index, ExamplePlayerController[] players)
+    public bool usedByPlayer(int index, ExamplePlayerController[] players)
     {
         bool ret = false;
         for (int iPlayer = 0; iPlayer < players.Length; iPlayer++)
@@ -97,13 +96,13 @@ public class LayerAssigner : PunBehaviour
         }
         for (int iPlayer = 0; iPlayer < PhotonNetwork.playerList.Length; iPlayer++)
         {
-            int test = -1;
+            int carIndex = -1;
             if (PhotonNetwork.playerList[iPlayer].customProperties.ContainsKey("carIndex")
                 && PhotonNetwork.playerList[iPlayer].customProperties["carIndex"] is int)
             {
-                test = (int)PhotonNetwork.playerList[iPlayer].customProperties["carIndex"];
+                carIndex = (int)PhotonNetwork.playerList[iPlayer].customProperties["carIndex"];
             }
-            if( test == index )
+            if( carIndex == index )
             {
                 ret = true;
             }
@@ -119,13 +118,13 @@ public class LayerAssigner : PunBehaviour
             int layerIndex = -1;
             ExamplePlayerController[] otherPlayers = (ExamplePlayerController[])FindObjectsOfType(typeof(ExamplePlayerController));
 
-            for (int iBackup = 0; iBackup < 4 && layerIndex == -1; iBackup++)
+            for (int iSlot = 0; iSlot < m_carsInUse.Length && layerIndex == -1; iSlot++)
             {
                 // Gives out the lowest slot that is neither marked in the table nor seen in the
                 // scene or in player properties.
-                if (!m_carsInUse[iBackup] && !notUsedByPlayer(iBackup, otherPlayers))
+                if (!m_carsInUse[iSlot] && !usedByPlayer(iSlot, otherPlayers))
                 {
-                    layerIndex = iBackup;
+                    layerIndex = iSlot;
                 }
             }
 
