@@ -8,7 +8,7 @@ public class AudioClips
 	public AudioClip[] audioClips;
 	private ListPicker m_listPicker;
 
-	public void playClip(AudioSource ass)
+	public void playClip(AudioSource source)
 	{	
 		// Built on first play and sized from audioClips as they are at that moment.
 		if(m_listPicker == null)
@@ -16,8 +16,8 @@ public class AudioClips
 			m_listPicker = new ListPicker(audioClips.Length);
 		}
 
-		if(ass){
-			ass.PlayOneShot(audioClips[m_listPicker.pickRandomIndex()]);
+		if(source){
+			source.PlayOneShot(audioClips[m_listPicker.pickRandomIndex()]);
 		}
 	}
 }

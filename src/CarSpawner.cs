@@ -118,10 +118,10 @@ public class CarSpawner : MonoBehaviour
                     {
                         indicatorPanelCom.m_Camera = newCameraPrefab.GetComponent<Camera>();
 
-                        IndicatorResizer ssec = indicatorPanelCom.gameObject.GetComponent<IndicatorResizer>();
-                        if (ssec)
+                        IndicatorResizer newIndicatorResizer = indicatorPanelCom.gameObject.GetComponent<IndicatorResizer>();
+                        if (newIndicatorResizer)
                         {
-                            ssec.init(nomCams, iCam, cameraControl.GetComponent<Camera>());
+                            newIndicatorResizer.init(nomCams, iCam, cameraControl.GetComponent<Camera>());
                         }
                     }
                 }

@@ -396,41 +396,41 @@ public class ExampleAIController : MonoBehaviour {
     private Transform checkForRing()
     {
         // Returns the nearest ring, or null when none exist.
-        Ringu[] randos = (Ringu[])FindObjectsOfType(typeof(Ringu));
+        Ringu[] rings = (Ringu[])FindObjectsOfType(typeof(Ringu));
 
-        Transform rando = null;
+        Transform nearest = null;
         float minDistance = float.PositiveInfinity;
 
-        for (int i = 0; i < randos.Length; ++i)
+        for (int i = 0; i < rings.Length; ++i)
         {
-            float dist = (randos[i].transform.position - this.transform.position).magnitude;
+            float dist = (rings[i].transform.position - this.transform.position).magnitude;
             if (dist < minDistance)
             {
-                rando = randos[i].transform;
+                nearest = rings[i].transform;
                 minDistance = dist;
             }
         }
-        return rando;
+        return nearest;
     }
 
     private Transform checkForFlag()
     {
-        Flag[] randos = (Flag[])FindObjectsOfType(typeof(Flag));
+        Flag[] flags = (Flag[])FindObjectsOfType(typeof(Flag));
 
-        Transform rando = null;
+        Transform nearest = null;
         float minDistance = float.PositiveInfinity;
 
-        for (int i = 0; i < randos.Length; ++i)
+        for (int i = 0; i < flags.Length; ++i)
         {
-            float dist = (randos[i].transform.position - this.transform.position).magnitude;
+            float dist = (flags[i].transform.position - this.transform.position).magnitude;
             if (dist < minDistance)
             {
-                rando = randos[i].transform;
+                nearest = flags[i].transform;
                 minDistance = dist;
             }
         }
 
-        return rando;
+        return nearest;
     }
 
     
@@ -440,42 +440,42 @@ public class ExampleAIController : MonoBehaviour {
     private Transform targetPlayerWithFlag()
     {
         //Pick an enemy carrying a flag
-        Player[] randos = (Player[])FindObjectsOfType(typeof(Player));
+        Player[] players = (Player[])FindObjectsOfType(typeof(Player));
 
-        Transform rando = null;
+        Transform carrier = null;
         float minDistance = float.PositiveInfinity;
 
-        for (int i = 0; i < randos.Length; ++i)
+        for (int i = 0; i < players.Length; ++i)
         {
-            float dist = (randos[i].transform.position - this.transform.position).magnitude;
+            float dist = (players[i].transform.position - this.transform.position).magnitude;
             //Not on my team...
-            if (randos[i].getFlag() != null && this.gameObject.layer != randos[i].transform.gameObject.layer)
+            if (players[i].getFlag() != null && this.gameObject.layer != players[i].transform.gameObject.layer)
             {
-                rando = randos[i].transform;
+                carrier = players[i].transform;
                 minDistance = dist;
             }
         }
 
-        return rando;
+        return carrier;
     }
 
     private Transform getTarget()
     {
         //Pick the closest target that is not in my layer mask
-        Player[] randos = (Player[])FindObjectsOfType(typeof(Player));
+        Player[] players = (Player[])FindObjectsOfType(typeof(Player));
 
         Transform target = null;
         float minDistance = float.PositiveInfinity;
 
-        for(int i=0; i < randos.Length; ++i)
+        for(int i=0; i < players.Length; ++i)
         {
-            float dist = (randos[i].transform.position - this.transform.position).magnitude;
+            float dist = (players[i].transform.position - this.transform.position).magnitude;
             //Not on my team...
-            if ((dist < minDistance && this.gameObject.layer != randos[i].transform.gameObject.layer) 
-                || (randos[i].getFlag() != null && this.gameObject.layer != randos[i].transform.gameObject.layer))
+            if ((dist < minDistance && this.gameObject.layer != players[i].transform.gameObject.layer) 
+                || (players[i].getFlag() != null && this.gameObject.layer != players[i].transform.gameObject.layer))
             {
-                target = randos[i].transform;
-                minDistance = randos[i].getFlag() != null ? 0f : dist;
+                target = players[i].transform;
+                minDistance = players[i].getFlag() != null ? 0f : dist;
             }
         }
 

@@ -37,11 +37,11 @@ public class IndicatorResizer : MonoBehaviour
         m_Camera = camera;
         canvas = gameObject.GetComponentInParent<Canvas>();
 
-        ScoreFlash ScoreFlash1 = gameObject.GetComponentInParent<ScoreFlash>();
-        RectTransform RT = ScoreFlash1.gameObject.GetComponent<RectTransform>();
+        ScoreFlash scoreFlash = gameObject.GetComponentInParent<ScoreFlash>();
+        RectTransform flashRect = scoreFlash.gameObject.GetComponent<RectTransform>();
 
-        float rtWidth = RT.sizeDelta.x;
-        float rtHeight = RT.sizeDelta.y;
+        float rtWidth = flashRect.sizeDelta.x;
+        float rtHeight = flashRect.sizeDelta.y;
 
         ScreenWidth = rtWidth;
         ScreenHeight = rtHeight;

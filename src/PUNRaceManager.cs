@@ -54,13 +54,13 @@ public class PUNRaceManager : Photon.PunBehaviour {
 	private bool m_gameOver;
 	public UnityEngine.AudioClip youWonAC;
 	public UnityEngine.AudioClip youLostAC;
-	private bool m_oneTime;
+	private bool m_gameOverShown;
 	public UnityEngine.GameObject gameOverButtons;
 	private bool m_initalized;
 	private int m_gameMode;
 	private bool m_randomizeModes;
 	private bool m_endRace;
-	private bool m_one;
+	private bool m_resultGiven;
 	public UnityEngine.UI.Scrollbar expBar;
 	public UnityEngine.UI.Text gameOverText;
 	public UnityEngine.AudioClip ac;
@@ -415,7 +415,7 @@ public class PUNRaceManager : Photon.PunBehaviour {
 	[PunRPC]
 	public void winLoseRPC() {
 		if (PUNRaceManager.SINGLE_PLAYER_CAMPAIGN || !PhotonNetwork.offlineMode) {
-			if (!this.m_one) {
+			if (!this.m_resultGiven) {
 				bool victory = this.checkForVictory();
 				Misc.addExp(victory ? 50 : 10);
 				int currentExp = 0;
@@ -441,7 +441,7 @@ public class PUNRaceManager : Photon.PunBehaviour {
 						this.gameOverText.text = "YOU LOST!";
 					}
 				}
-				this.m_one = true;
+				this.m_resultGiven = true;
 			}
 		}
 	}
@@ -464,10 +464,10 @@ public class PUNRaceManager : Photon.PunBehaviour {
 				base.photonView.RPC("LoadNextLevelRPC", PhotonTargets.All, new object[] {
 					UnityEngine.Application.loadedLevel + 1
 				});
-			} else if (!this.m_oneTime) {
+			} else if (!this.m_gameOverShown) {
 				PUNMenu.BACK_TO_SINGLE_PLAYER = true;
 				base.StartCoroutine(this.gameoverManSinglePlayer());
-				this.m_oneTime = true;
+				this.m_gameOverShown = true;
 			}
 		}
 	}

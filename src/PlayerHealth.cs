@@ -82,8 +82,8 @@ public class PlayerHealth : Photon.MonoBehaviour {
     }
 
     [PunRPC]
-    public void killedPlayerTextRPC(int l1, int l2, string killerName, string killedName) {
-        ScoreFlash.Push("<color=" + colors[l1] + ">" + killerName + "</color> killed <color=" + colors[l2] + ">" + killedName + "</color>!");
+    public void killedPlayerTextRPC(int killerColor, int killedColor, string killerName, string killedName) {
+        ScoreFlash.Push("<color=" + colors[killerColor] + ">" + killerName + "</color> killed <color=" + colors[killedColor] + ">" + killedName + "</color>!");
     }
 
     [PunRPC]
@@ -260,9 +260,9 @@ public class PlayerHealth : Photon.MonoBehaviour {
         if (WeaponName.Contains ("Mine")) {
             Collider[] cols = Physics.OverlapSphere(my_Transform.position, 5.0f);
             for (int i= 0; i < cols.Length; i++) {
-                var tro = cols[i].GetComponent<DamagableTrigger>();
+                var mine = cols[i].GetComponent<DamagableTrigger>();
             
-                if (tro != null && tro.WeaponName.Contains("Mine")) {
+                if (mine != null && mine.WeaponName.Contains("Mine")) {
                     cols[i].GetComponent<DamagableTrigger>().Activate();
                 }
             }

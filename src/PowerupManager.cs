@@ -26,10 +26,10 @@ public class PowerupManager : MonoBehaviour
         if (obj)
         {
             // Every pickup type hides and returns through the shared base.
-            PickupItemBase pkp = obj.GetComponent<PickupItemBase>();
-            if (pkp)
+            PickupItemBase pickup = obj.GetComponent<PickupItemBase>();
+            if (pickup)
             {
-                pkp.collectPowerupRPC();
+                pickup.collectPowerupRPC();
             }
         }
     }

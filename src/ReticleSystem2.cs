@@ -28,7 +28,7 @@ public class ReticleSystem2 : MonoBehaviour {
 	// This float determines how fast reticle will be cathing up the target.
 	private float LockingTime = 0.1f;
 	// Locking accuracity
-	private Vector3 Do = Vector3.zero;
+	private Vector3 LockOffset = Vector3.zero;
 	
 	// This vector stores temp screenpos of target.
 	private Vector3 tempScreenPosition;
@@ -213,19 +213,19 @@ public class ReticleSystem2 : MonoBehaviour {
 					if(!isLocking) // could use selected bool
 					{
 						LockedPos = WindowsCenter;
-						Do = LockedPos - tempScreenPosition;
+						LockOffset = LockedPos - tempScreenPosition;
 						
 						
 					}
 					
 					if(isLocking)
 					{
-						Do = Vector3.SmoothDamp(Do, Vector3.zero, ref velocity , LockingTime);
+						LockOffset = Vector3.SmoothDamp(LockOffset, Vector3.zero, ref velocity , LockingTime);
 						
 						// We calculating here when to track and when not.
-						LockedPos = tempScreenPosition + Do;
+						LockedPos = tempScreenPosition + LockOffset;
 						
-						if(Do.magnitude < 5)
+						if(LockOffset.magnitude < 5)
 						{
 							Locked ();
 						}
