@@ -113,7 +113,7 @@ public class CarSpawn : MonoBehaviour {
 		if(m_dead  && m_camera.getTarget() == null)
 		{
 			PlayerHealth healthTarget = null;
-			PlayerHealth[] playerHealth= (PlayerHealth[])FindObjectsOfType(typeof(PlayerHealth)) as PlayerHealth[];
+			PlayerHealth[] playerHealth= (PlayerHealth[])FindObjectsOfType(typeof(PlayerHealth));
 			for(int i =0; i < playerHealth.Length;i++)
 			{
 				if(playerHealth[i].getHealthAsScalar() > 0 )
@@ -175,7 +175,7 @@ public class CarSpawn : MonoBehaviour {
 			// joiners fill points in order.
 			if(repsawnTime == 0) //first spawn
 			{
-				KartController[] controllers= (KartController[])FindObjectsOfType(typeof(KartController)) as KartController[];
+				KartController[] controllers= (KartController[])FindObjectsOfType(typeof(KartController));
 				if(controllers != null)
 				{
 					spawnLocation = controllers.Length;
@@ -268,7 +268,7 @@ public class CarSpawn : MonoBehaviour {
 			// Reads the properties again just before writing, so the car's layer is shared as this
 			// player's property.
 			props = PhotonNetwork.player.customProperties;
-			props["layer"] = (int)car.layer;
+			props["layer"] = car.layer;
 			PhotonNetwork.player.SetCustomProperties(props);
 
 			if(m_healthUI)
@@ -284,7 +284,7 @@ public class CarSpawn : MonoBehaviour {
 			if(playerHealth)
 			{
 				// Gives the car's health a reference back to this spawner.
-				playerHealth.carSpawn = (this);
+				playerHealth.carSpawn = this;
 			}
 
 			if(p && m_gunUI)
@@ -305,12 +305,12 @@ public class CarSpawn : MonoBehaviour {
 			}
 			if(m_radarCamera){
 				// Parented so the radar follows the car; its render texture feeds the panel image.
-				m_radarCamera.transform.parent = (car.transform);
+				m_radarCamera.transform.parent = car.transform;
 			}
 			
 			if(m_rawImage && m_radarCamera)
 			{
-				m_rawImage.texture = (m_radarCamera.targetTexture);
+				m_rawImage.texture = m_radarCamera.targetTexture;
 			}
 
 			// A car spawned after the race has started gets its controls at once.
@@ -325,13 +325,13 @@ public class CarSpawn : MonoBehaviour {
 	{
 		if(car)
 		{
-			CarInput carInput = (CarInput)car.GetComponent<CarInput>();
+			CarInput carInput = car.GetComponent<CarInput>();
 			if(carInput)
 			{
 				carInput.controlable = true;
 			}
 			
-			ExamplePlayerController playerController= car.GetComponent<ExamplePlayerController>() as ExamplePlayerController;
+			ExamplePlayerController playerController= car.GetComponent<ExamplePlayerController>();
 			if(playerController)
 			{
 				playerController.controllable= true;
@@ -346,20 +346,19 @@ public class CarSpawn : MonoBehaviour {
 	{
 		if(car)
 		{
-			CarInput carInput = null;
-			carInput = (CarInput)car.GetComponent<CarInput>();
+			CarInput carInput = car.GetComponent<CarInput>();
 			if(carInput)
 			{
 				carInput.enabled = true;
 			}
 
-			ExampleAIController controller= car.GetComponent<ExampleAIController>() as ExampleAIController;
+			ExampleAIController controller= car.GetComponent<ExampleAIController>();
 			if(controller)
 			{
 				controller.enabled = true;
 			}
 			
-			ExamplePlayerController playerController= car.GetComponent<ExamplePlayerController>() as ExamplePlayerController;
+			ExamplePlayerController playerController= car.GetComponent<ExamplePlayerController>();
 			if(playerController)
 			{
 				playerController.enabled = true;

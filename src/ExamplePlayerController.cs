@@ -149,12 +149,11 @@ public class ExamplePlayerController : MonoBehaviour
                 // wins whenever both are used.
                 if (thrust == 0f && m_rewiredPlayer != null)
                 {
-                    float padThrust = 0f;
                     float val = m_rewiredPlayer.GetAxis("DriveCar");
 
                     // Pad thrust is scaled by 3 then clamped, so a stick at 0.4 already gives full
                     // thrust 1; below 0.1 it is treated as dead zone.
-                    padThrust = m_rewiredPlayer.GetAxis("DriveCar") * (gamePadRotationScalar);
+                    float padThrust = val * gamePadRotationScalar;
                     if (Mathf.Abs(val) < 0.1f)
                     {
                         padThrust = 0f;
@@ -174,8 +173,7 @@ public class ExamplePlayerController : MonoBehaviour
                 }
                 if (steering == 0f && m_rewiredPlayer != null)
                 {
-                    float padHoriz = 0f;
-                    padHoriz = m_rewiredPlayer.GetAxis("TurnCar");
+                    float padHoriz = m_rewiredPlayer.GetAxis("TurnCar");
                     padHoriz = Mathf.Clamp(padHoriz, -1, 1);
                     steering = padHoriz;
                 }

@@ -40,11 +40,8 @@ public class IndicatorResizer : MonoBehaviour
         ScoreFlash scoreFlash = gameObject.GetComponentInParent<ScoreFlash>();
         RectTransform flashRect = scoreFlash.gameObject.GetComponent<RectTransform>();
 
-        float rtWidth = flashRect.sizeDelta.x;
-        float rtHeight = flashRect.sizeDelta.y;
-
-        ScreenWidth = rtWidth;
-        ScreenHeight = rtHeight;
+        ScreenWidth = flashRect.sizeDelta.x;
+        ScreenHeight = flashRect.sizeDelta.y;
 
         rectTransform = gameObject.GetComponent<RectTransform>();
 

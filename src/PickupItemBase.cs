@@ -16,11 +16,9 @@ public abstract class PickupItemBase : MonoBehaviour
     //when the player passes into the trigger, OnPickupCollected() is called
     void OnTriggerEnter(Collider other)
     {
-        Player kart = (Player)(other.gameObject.GetComponentInParent<Player>());
-        string str = ("other " + other.gameObject.name + " kart " + kart);
+        Player kart = other.gameObject.GetComponentInParent<Player>();
         if (kart != null)
         {
-            str += ("Pickup");
             OnPickupCollected(kart);
 
             // Hiding goes through the RPC so every client hides the item; the item's object name

@@ -263,7 +263,7 @@ public class PlayerHealth : Photon.MonoBehaviour {
                 var mine = cols[i].GetComponent<DamagableTrigger>();
             
                 if (mine != null && mine.WeaponName.Contains("Mine")) {
-                    cols[i].GetComponent<DamagableTrigger>().Activate();
+                    mine.Activate();
                 }
             }
         }

@@ -26,8 +26,6 @@ public class Rocket : MonoBehaviour {
         m_body = gameObject.GetComponent<Rigidbody>();
         m_owner = player;
         if (m_body) {
-            float scalar = 1.0f + _updateTime;
-
             transform.LookAt(transform.position + dir);
             m_body.velocity = (dir.normalized * moveSpeed);
         }
@@ -58,17 +56,11 @@ public class Rocket : MonoBehaviour {
     }
 
     public void OnTriggerEnter(Collider col) {
-        string debugStr = "Rocket onTriggerEnter..." + col.name + " ... ";
         if (col && !col.name.Contains("Pickup") && !col.CompareTag("NoCheck") && !col.name.Contains("Shell") && !col.name.Contains("Weapon")) {
-            debugStr += "NotPickup, not check, not shell...";
             if (!isDummyRocket) {
-                debugStr += "not dummy";
                 damagePlayer(col);
             }
             m_destroy = true;
-        }
-        else {
-            debugStr += "WRONG!";
         }
     }
 
@@ -107,12 +99,11 @@ public class Rocket : MonoBehaviour {
         if (CheckAltitude)
         {
             RaycastHit hit;
-				bool groundHit=Physics.Raycast(m_Transform.position + new Vector3(0f, 0f, 0), -Vector3.up, out hit, RaycastDistance);
-				float floorDist = hit.distance;
+				bool groundHit=Physics.Raycast(m_Transform.position, -Vector3.up, out hit, RaycastDistance);
 
 				if (groundHit){
-					float mass = m_body.mass * Physics.gravity.y;
-					m_body.AddForce (new Vector3(0f, -mass , 0f), ForceMode.Force);	
+					float weight = m_body.mass * Physics.gravity.y;
+					m_body.AddForce (new Vector3(0f, -weight , 0f), ForceMode.Force);	
 
 				}
         }

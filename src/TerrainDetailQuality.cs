@@ -16,13 +16,13 @@ public class TerrainDetailQuality : MonoBehaviour {
         {
             // Example: the default level 2 gives 2 × 75 = 150; level 0 gives 0, which is raised to
             // minDistance (15).
-            int d = (int)(value * distancerPerLevel);
+            int d = value * distancerPerLevel;
             if (d < minDistance)
             {
                 d = minDistance;
             }
 
-            terrain.detailObjectDistance = (float) d;
+            terrain.detailObjectDistance = d;
         }
         
     }
