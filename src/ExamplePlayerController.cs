@@ -407,7 +407,7 @@ public class ExamplePlayerController : MonoBehaviour
     {
         if (m_kart.IsOverturned && !m_kart.IsOffRoad && m_kart.IsGrounded)
         {
-            iTween.RotateTo(gameObject, new Vector3(0, 0, 0), 1);
+            iTween.RotateTo(gameObject, Vector3.zero, 1);
             Debug.Log("car overturned");
         }
     }

@@ -27,9 +27,9 @@ public class Indicator2 : MonoBehaviour
     {
         screenCenter = new Vector3(m_Camera.pixelWidth, m_Camera.pixelHeight, 0) * 0.5f;
         // Spawned at offScreen so nothing shows before the first Update places them.
-        targetSprite = Instantiate(TargetSprite, offScreen, Quaternion.Euler(new Vector3(0, 0, 0))) as Image;
-        onSprite = Instantiate(OnScreenSprite, offScreen, Quaternion.Euler(new Vector3(0, 0, 0))) as Image;
-        offSprite = Instantiate(OffScreenSprite, offScreen, Quaternion.Euler(new Vector3(0, 0, 0))) as Image;
+        targetSprite = Instantiate(TargetSprite, offScreen, Quaternion.identity) as Image;
+        onSprite = Instantiate(OnScreenSprite, offScreen, Quaternion.identity) as Image;
+        offSprite = Instantiate(OffScreenSprite, offScreen, Quaternion.identity) as Image;
         targetSprite.rectTransform.parent = canvas.transform;
         onSprite.rectTransform.parent = canvas.transform;
         offSprite.rectTransform.parent = canvas.transform;

@@ -83,7 +83,7 @@ public class Rocket : MonoBehaviour {
             m_destroy = true;
         }
         if (isHSRocket && m_Target != null) {
-            Vector3 _direction = (m_Target.position + new Vector3(0, 1, 0)) - m_Transform.position;
+            Vector3 _direction = (m_Target.position + Vector3.up) - m_Transform.position;
             Quaternion _lookRotation = Quaternion.LookRotation(_direction);
             SmoothRotatioSlerp = Mathf.SmoothDamp(SmoothRotatioSlerp,RotationLerp,ref dVel,VelMultiplierTime);
             m_Transform.rotation = Quaternion.Slerp(m_Transform.rotation, _lookRotation,SmoothRotatioSlerp * Time.deltaTime);
